@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+
+namespace SubtitlesParser.Classes
+{    
+    public class SubtitleItem
+    {
+        // timespans are milliseconds
+        public int StartTime { get; set; }
+        public int EndTime { get; set; }
+
+        public List<string> Lines { get; set; }
+
+        public SubtitleItem()
+        {
+            Lines = new List<string>( );
+        }
+
+        public override string ToString()
+        {
+            // Times are taken as milliseconds, so a StartTime of 83500 prints as 00:01:23.5000000.
+            TimeSpan t1= new System.TimeSpan(0 , 0, 0, 0, StartTime);
+            TimeSpan t2 = new System.TimeSpan(0, 0, 0, 0, EndTime);
+            // Multiple lines are joined with the platform newline.
+            string retVal = string.Format("{0} --> {1}: {2}", t1.ToString(), t2.ToString(), string.Join(System.Environment.NewLine, Lines.ToArray()));
+            return retVal;
+        }
+    }
+
+}

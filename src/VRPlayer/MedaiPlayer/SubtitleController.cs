@@ -1,0 +1,427 @@
+namespace VRPlayer.MedaiPlayer
+{
+	using System;
+	using System.Collections;
+	using System.Collections.Generic;
+	using System.IO;
+	using SubtitlesParser.Classes;
+	using SubtitlesParser.Classes.Parsers;
+	using System.Threading;
+	using UnityEngine;
+	using UnityEngine.UI;
+	using System.Text;
+	using NChardet;
+
+	public class SubtitleController : MonoBehaviour 
+	{
+		public GUIs.ExtendCanvas subtitleCanvas;
+		public GUIs.VideoExtendPanelUI extendPanelUI;
+		public GUIs.SubtitleButton subtitleButton;
+		public GUIs.SubtitleHint subtitleHint;
+		public VideoPlayController videoController;
+
+		private bool isLoadSuccess;
+		private Text m_SubtitleText;
+		private List<SubtitleItem> m_SubTitleContent;
+		private string m_CurrentSubtitleFile;
+		private int m_IndexSubtitle;
+		private bool m_NeedUpdateSubtitle;
+		private bool m_LoadingSubtitle;
+		private bool m_FailedLoadingCurrentSubtitle;
+	    private Thread m_Thread;
+
+		public bool needFixSubtitleIndex { get; set; }
+
+	    private DataModels.BaseVideoMedia CurrentVideo
+	    {
+	        get { return videoController.CurrentVideo; }
+	    }
+
+		private void Awake()
+		{
+			if(subtitleCanvas == null)
+			{
+				throw new MissingComponentException("SubtitleCanvas not attached!");
+			}
+			if(subtitleButton == null)
+			{
+				throw new MissingComponentException("SubtitleButton not attached!");
+			}
+			if(subtitleHint == null)
+			{
+				throw new MissingComponentException("SubtitleHint not attached!");
+			}
+			if(videoController == null)
+			{
+				throw new MissingComponentException("VideoController not attached!");
+			}
+			if(extendPanelUI == null)
+			{
+				throw new MissingComponentException("Extend Panel not attached!");
+			}
+		}
+
+		// Use this for initialization
+		private void Start ()
+		{
+			m_SubtitleText = GetComponentInChildren<Text>();
+			
+			StartCoroutine(SearchSubtitles());
+		}
+
+		private IEnumerator SearchSubtitles()
+		{
+			if (CurrentVideo != null && CurrentVideo is DataModels.LocalVideoMedia &&
+			    CurrentVideo.CurrentSubtitle == null)
+			{
+                var video = (DataModels.LocalVideoMedia)CurrentVideo;
+			    var subtitles = new string[0];
+			    yield return subtitles = PluginUtils.SubtitleUtil.SearchAllFormatSubtitleFiles(video.ParentPath);
+				CurrentVideo.InitSubtitle(new List<string>(subtitles));
+			}
+		    yield return null;
+		}
+		
+		private void Update()
+		{
+			subtitleButton.SubtitleEnable = IsVideoHasSubtitleFiles();
+
+			if (!subtitleButton.SubtitleEnable)
+			{
+                ResetSub();
+				return;
+			}
+
+			try
+			{
+				LoadSubtitle(CurrentVideo.CurrentSubtitle);
+				ShowSubtitle();	
+			}
+			catch
+			{
+				ResetSub();
+			}
+		}
+		
+		public void ToggleSubtitleFunction()
+		{
+			if(IsVideoHasSubtitleFiles())
+			{
+				extendPanelUI.gameObject.SetActive(true);
+				extendPanelUI.initSubtitleTitle();
+				videoController.DeactivateControllerUI(true);
+			}
+			else if (!subtitleHint.gameObject.activeSelf)
+				subtitleHint.gameObject.SetActive(true);
+		}
+
+		private void LoadSubtitle(string fileName)
+		{
+			if (fileName == null || m_LoadingSubtitle)
+			{
+                ResetSub();
+				return;
+			}
+
+		    if (CurrentVideo is DataModels.AirPlayVideoMedia)
+		    {
+                if (fileName.Equals(m_CurrentSubtitleFile))
+		            return;
+                isLoadSuccess = false;
+                m_Thread = new Thread(LoadNetSubtitleImpl);
+                m_Thread.Start(fileName);
+		    }
+		    else if (CurrentVideo is DataModels.LocalVideoMedia)
+		    {
+		        var video = (DataModels.LocalVideoMedia) CurrentVideo;
+                string path = video.ParentPath + fileName;
+
+                if (path.Equals(m_CurrentSubtitleFile))
+					return;
+
+				isLoadSuccess = false;
+                m_CurrentSubtitleFile = video.ParentPath + fileName;
+				byte[] bytes = PluginUtils.IOUtils.LoadFile(m_CurrentSubtitleFile);
+				if (bytes == null)
+					return;
+				
+                m_Thread = new Thread(LoadSubtitleImpl);
+                m_Thread.Start(bytes);
+			}
+		}
+
+		private void LoadSubtitleImpl(object bytes)
+		{
+			m_LoadingSubtitle = true;
+
+			//Reset cache
+			m_IndexSubtitle = 0;
+			m_SubTitleContent = null;
+
+			var parser = new SubParser();
+		    var det = new Detector();
+		    var observer = new CharsetDetectionObserver();
+		    det.Init(observer);
+		    var ds = (byte[]) bytes;
+		    var buf = new byte[1024];
+		    var len = 0;
+		    var done = false;
+		    var isAscii = true;
+
+			var arr = new byte[ds.Length];
+			Array.Copy(ds, arr, ds.Length);
+			Stream tmp = new MemoryStream(arr);
+		        
+			while ((len = tmp.Read(buf, 0, buf.Length)) != 0)
+			{
+				if (isAscii)
+					isAscii = det.isAscii(buf, len);
+				if (!isAscii)
+				{
+					if (!done)
+					{
+						done = det.DoIt(buf, len, false);
+					}
+				}
+			}
+		        
+			tmp.Close();
+			tmp.Dispose();
+		        
+			det.DataEnd();
+		        
+			Encoding enc = Encoding.UTF8;
+			try
+			{
+				if (isAscii)
+				{
+					enc = Encoding.ASCII;
+				}
+				else
+				{
+					if (observer.Charset != null)
+						enc = Encoding.GetEncoding(observer.Charset);
+				}
+			}
+			catch(Exception) 
+			{
+				enc = Encoding.UTF8;
+			}
+
+		    try
+		    {
+			    using (MemoryStream ms = new MemoryStream(ds))
+			    {
+				    m_SubTitleContent = parser.ParseStream(ms, enc, null);
+			    }
+		    }
+		    catch
+		    {
+			    m_LoadingSubtitle = false;
+			    return;
+		    }
+
+			if (m_SubTitleContent == null || m_SubTitleContent.Count == 0)
+			{
+				m_LoadingSubtitle = false;
+				return;
+			}
+
+			FixSubtitleIndex();
+			
+			m_LoadingSubtitle = false;
+		}
+
+		private void LoadNetSubtitleImpl(object filePath)
+		{
+		    var parser = new SubParser();
+		    var det = new Detector();
+		    var observer = new CharsetDetectionObserver();
+		    det.Init(observer);
+		    var buf = new byte[1024];
+		    var len = 0;
+		    var done = false;
+		    var isAscii = true;
+            m_LoadingSubtitle = true;
+
+			//Reset cache
+			m_IndexSubtitle = 0;
+			m_SubTitleContent = null;
+
+	    	m_CurrentSubtitleFile = (string)filePath;
+
+		    Stream st = HttpLoadFile(m_CurrentSubtitleFile);
+		    Stream mm = new MemoryStream();
+            while ((len = st.Read(buf, 0, buf.Length)) != 0)
+            {
+                mm.Write(buf, 0, len);
+                if (isAscii)
+                    isAscii = det.isAscii(buf, len);
+                if (!isAscii)
+                {
+                    if (!done)
+                    {
+                        done = det.DoIt(buf, len, false);
+                    }
+                }
+            }
+
+            st.Close();
+            st.Dispose();
+
+            det.DataEnd();
+
+            Encoding enc = System.Text.Encoding.UTF8;
+            try
+            {
+                if (isAscii)
+                {
+                    enc = Encoding.ASCII;
+                }
+                else
+                {
+                    if (observer.Charset != null)
+                        enc = Encoding.GetEncoding(observer.Charset);
+                }
+            }
+            catch (Exception)
+            {
+                enc = Encoding.UTF8;
+            }
+
+		    try
+		    {
+                using (Stream st2 = mm)
+			    {
+				    m_SubTitleContent = parser.ParseStream(st2, enc, null);
+			    }
+		    }
+		    catch
+		    {
+			    m_LoadingSubtitle = false;
+			    return;
+		    }
+
+		    if (m_SubTitleContent == null || m_SubTitleContent.Count == 0)
+			{
+				m_LoadingSubtitle = false;
+				return;
+			}
+			
+			FixSubtitleIndex();
+
+		    m_LoadingSubtitle = false;
+        }
+		
+
+        /// <summary>
+        /// 加载http url
+        /// </summary>
+        /// <param name="url"></param>
+        /// <returns></returns>
+        public static Stream HttpLoadFile(string url)
+        {
+            var windowsRequest = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
+            var windowsResponse = windowsRequest != null ? windowsRequest.GetResponse() as System.Net.HttpWebResponse : null;
+            if (windowsResponse != null)
+            {
+                Stream windowsStream = windowsResponse.GetResponseStream();
+                if (windowsStream != null)
+                {
+                    return new BufferedStream(windowsStream);
+                }
+            }
+
+            return null;
+        }
+
+		private void FixSubtitleIndex()
+		{
+			if (m_SubTitleContent == null || m_SubTitleContent.Count == 0)
+				return;
+			//把字幕跳到播放时的地方
+			m_IndexSubtitle = 0;
+			m_SubtitleText.text = string.Empty;
+			foreach (SubtitleItem item in m_SubTitleContent)
+			{
+				if (item.EndTime < videoController.SeekPosition)
+					m_IndexSubtitle++;
+				else
+					break;
+			}
+			m_NeedUpdateSubtitle = true;
+		}
+
+		public void ShowSubtitle()
+		{
+			if (m_SubTitleContent == null || m_SubTitleContent.Count == 0)
+			{
+				m_SubtitleText.text = string.Empty;
+				return;
+			}
+
+			if (!isLoadSuccess)
+			{
+				isLoadSuccess = true;
+				PluginUtils.ToastUtils.Instance.ShowToast(i18n.Translation.GetLanguage("SUBTITLE_LOAD_SUCCESS"));
+			}
+
+			if (needFixSubtitleIndex)
+			{
+				FixSubtitleIndex();
+				needFixSubtitleIndex = false;
+			}
+
+			var current = m_SubTitleContent[m_IndexSubtitle];
+			if (videoController.SeekPosition >= current.StartTime &&
+			    videoController.SeekPosition <= current.EndTime)
+			{
+				if (m_NeedUpdateSubtitle)
+				{
+					m_SubtitleText.text = string.Join(Environment.NewLine, current.Lines.ToArray());
+					m_NeedUpdateSubtitle = false;
+				}
+			}
+			else if (videoController.SeekPosition > current.EndTime)
+			{
+				m_IndexSubtitle++;
+				current = m_SubTitleContent[m_IndexSubtitle];
+				if (videoController.SeekPosition >= current.StartTime &&
+				    videoController.SeekPosition <= current.EndTime)
+				{
+					m_SubtitleText.text = string.Join(Environment.NewLine, current.Lines.ToArray());
+					m_NeedUpdateSubtitle = false;
+				}
+			}
+			else
+			{
+				m_SubtitleText.text = string.Empty;
+				m_NeedUpdateSubtitle = true;
+			}
+		}
+		
+		public void ResetSub()
+		{
+			m_SubtitleText.text = string.Empty;
+			m_IndexSubtitle = 0;
+			m_SubTitleContent = null;
+		}
+		
+		public void ResetLoadingSubtitleState()
+		{
+			m_CurrentSubtitleFile = null;
+			m_LoadingSubtitle = false;
+            if (m_Thread != null)
+            {
+                m_Thread.Interrupt();
+                m_Thread = null;
+            }
+		}
+	
+		public bool IsVideoHasSubtitleFiles()
+		{
+		    return videoController.CurrentVideo != null && videoController.CurrentVideo.Subtitles != null &&
+		           videoController.CurrentVideo.Subtitles.Count > 0;
+		}
+	}
+}
