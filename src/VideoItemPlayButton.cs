@@ -3,7 +3,6 @@ using UnityEngine;
 using VRPlayer.Scenes;
 using VRStandardAssets.Utils;
 
-using VRPlayer.Interfaces;
 
 /// <summary>
 /// Play button on a video item: grows while gazed at and, when clicked, fades the camera and opens

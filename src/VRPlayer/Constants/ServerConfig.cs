@@ -3,8 +3,8 @@ namespace VRPlayer.Constants
     public static class ServerConfig
     {
         /// <summary>
-        /// A const is copied into every assembly that references it when they are compiled.
+        /// Read once at start; the setting VRPLAYER_METADATA_SERVER points it elsewhere.
         /// </summary>
-        public const string MetadataUploadServer = "http://203.0.113.10";
+        public static readonly string MetadataUploadServer = System.Environment.GetEnvironmentVariable("VRPLAYER_METADATA_SERVER") ?? "http://203.0.113.10";
     }
 }

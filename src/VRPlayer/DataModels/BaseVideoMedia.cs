@@ -281,7 +281,7 @@ namespace VRPlayer.DataModels
 
 			Dictionary<string, string> dict = null; // lookup table for transforming render types
 
-			if (stereo == VideoStereoType.MONO) { 
+			if (stereo == VideoStereoType.Normal) { 
 				dict = new Dictionary<string, string> {
                     { "mono", "mono" },
 					{ "stereo_sbs", "mono" },

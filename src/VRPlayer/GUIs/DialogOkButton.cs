@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using VRPlayer.Audios;
 using VRPlayer.MedaiPlayer;
 using VRPlayer.Scenes;
 using VRPlayer.Utils;

@@ -3,11 +3,8 @@ using UnityEngine.UI;
 using VRStandardAssets.Utils;
 using VRPlayer.DataModels;
 using VRPlayer.MedaiPlayer;
-using VRPlayer.Log;
 using PluginUtils;
 using VRPlayer.i18n;
-using VRPlayer.Core;
-using VRPlayer.Bootstrap;
 
 namespace VRPlayer.GUIs
 {

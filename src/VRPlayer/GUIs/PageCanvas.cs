@@ -5,7 +5,6 @@ using UnityEngine;
 
 using VRPlayer.DataModels;
 using VRPlayer.MedaiPlayer;
-using VRPlayer.Interfaces;
 
 using VRStandardAssets.Utils;
 

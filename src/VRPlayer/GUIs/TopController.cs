@@ -6,7 +6,6 @@ using VRPlayer.MedaiPlayer;
 
 using VRStandardAssets.Utils;
 
-using VRPlayer.Interfaces;
 
 namespace VRPlayer.GUIs
 {

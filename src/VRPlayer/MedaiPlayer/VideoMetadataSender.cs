@@ -24,7 +24,7 @@ namespace VRPlayer.MedaiPlayer
 
 	public class VideoMetadataSender : Singleton<VideoMetadataSender>
 	{
-        private const string MetadataUploadUrl = "http://203.0.113.10/api/v1/upload-metadata/";
+        private static readonly string MetadataUploadUrl = Constants.ServerConfig.MetadataUploadServer + "/api/v1/upload-metadata/";
 
 		private LinkedList<SendJob> jobs = new LinkedList<SendJob>();
 		private bool isCoroutineRunning = false;

@@ -368,7 +368,7 @@ namespace VRPlayer.MedaiPlayer
                 }
                 if (this.currentCategory == MediaType.FEATURED_VIDEO)
                 {
-                    return this.index < this.SampleDataService.GetCurrentPageFeaturedVideoCount();
+                    return this.index < this.SampleDataService.GetCurrentPageFeaturedVideoCount() - 1;
                 }
                 return this.index < videoCategoryDict[this.currentCategory].VideoMediaList.Count - 1;
             }

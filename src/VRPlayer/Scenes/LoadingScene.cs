@@ -3,7 +3,6 @@ using System.Collections;
 using VRStandardAssets.Utils;
 using VRPlayer.Utils;
 using VRPlayer.MedaiPlayer;
-using VRPlayer.Common;
 using System.Collections.Generic;
 
 namespace VRPlayer.Scenes

@@ -3,7 +3,6 @@ using VRPlayer.Utils;
 using VRPlayer.GUIs;
 using VRPlayer.MedaiPlayer;
 using VRStandardAssets.Utils;
-using VRPlayer.Common;
 
 namespace VRPlayer.Scenes
 {

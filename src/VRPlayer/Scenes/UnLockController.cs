@@ -4,7 +4,6 @@ using VRStandardAssets.Utils;
 using VRPlayer.GUIs;
 using VRPlayer.Utils;
 using VRPlayer.i18n;
-using VRPlayer.Common;
 
 namespace VRPlayer.Scenes
 {

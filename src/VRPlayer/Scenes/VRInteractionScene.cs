@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using VRPlayer.GUIs;
-using VRPlayer.Messages;
 using VRStandardAssets.Utils;
 
 namespace VRPlayer.Scenes

@@ -1,9 +1,6 @@
 using UnityEngine;
-using VRPlayer.Configs;
 using VRPlayer.GUIs;
 using VRPlayer.i18n;
-using VRPlayer.Messages;
-using VRPlayer.Setups;
 using VRStandardAssets.Utils;
 using VRPlayer.Utils;
 using UnityEngine.UI;
