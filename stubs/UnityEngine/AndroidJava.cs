@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine: the Java bridge. There is no Java here: objects keep their class
 // name, GetStatic gives a stand-in object and Call<T> gives default(T).
+using System;
+
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         public string ClassName { get; private set; }
 
@@ -18,6 +20,10 @@ namespace UnityEngine
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
             return default(ReturnType);
+        }
+
+        public void Dispose()
+        {
         }
 
         public FieldType GetStatic<FieldType>(string fieldName)

@@ -1,7 +1,7 @@
 namespace VRPlayer.GUIs
 {
 	using MedaiPlayer;
-	using MedaiPlayer.PlayCtrl;
+	using static MedaiPlayer.PlayCtrl;
 	using i18n;
 	using System.Collections;
 	using UnityEngine;

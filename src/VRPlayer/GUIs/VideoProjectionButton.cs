@@ -59,7 +59,7 @@ namespace VRPlayer.GUIs
 
             // Any render type outside the listed group, including an unknown string, falls to the
             // half-transparent alpha.
-            if (projectionType == VideoProjectionType.Normal)
+            if (projectionType == VideoProjectionType._2D)
             {
                 if (props.RenderType == "mono" || props.RenderType == "stereo_sbs" || props.RenderType == "stereo_ou")
                 {
@@ -138,7 +138,7 @@ namespace VRPlayer.GUIs
             {
                 recenterButton.SetActive(true);
             }
-            else if(projectionType == VideoProjectionType.Normal)
+            else if(projectionType == VideoProjectionType._2D)
             {
                 recenterButton.SetActive(true);
             }
