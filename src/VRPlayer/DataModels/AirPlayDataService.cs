@@ -177,6 +177,7 @@ namespace VRPlayer.DataModels
                 // RemoteServer must be set first, because the Path and CurrentSubtitle getters
                 // throw without it.
                 item.RemoteServer=ConnectedServer;
+                item.InitSubtitle(item.Subtitles);
 
                 this.manager.AddVideoToCategory(item, MediaType.AIR_PLAY_VIDEO);
                 VideoFolder videoFolder = this.manager.GetFolderFromVideo(item);

@@ -11,14 +11,20 @@ namespace VRPlayer.Tests
 {
     internal static class LoopbackSettings
     {
+        /// <summary>The fixed loopback ports that the tests start the server stand-ins on.</summary>
+        internal const int ApiPort = 28461;
+        internal const int MetadataPort = 28462;
+        internal const int SsdpPort = 28463;
+        internal const int StreamingPort = 28464;
+
         /// <summary>Before anything reads them: every address the code names points at this machine.</summary>
         [ModuleInitializer]
         internal static void Apply()
         {
-            Environment.SetEnvironmentVariable("VRPLAYER_SERVER_ADDRESS", "http://127.0.0.1:9/");
-            Environment.SetEnvironmentVariable("VRPLAYER_METADATA_SERVER", "http://127.0.0.1:9");
-            Environment.SetEnvironmentVariable("VRPLAYER_SSDP_ADDRESS", "127.0.0.1:9");
-            Environment.SetEnvironmentVariable("VRPLAYER_SCAN_HOSTS", "127.0.0.1:9");
+            Environment.SetEnvironmentVariable("VRPLAYER_SERVER_ADDRESS", "http://127.0.0.1:" + ApiPort + "/");
+            Environment.SetEnvironmentVariable("VRPLAYER_METADATA_SERVER", "http://127.0.0.1:" + MetadataPort);
+            Environment.SetEnvironmentVariable("VRPLAYER_SSDP_ADDRESS", "127.0.0.1:" + SsdpPort);
+            Environment.SetEnvironmentVariable("VRPLAYER_SCAN_HOSTS", "127.0.0.1:" + StreamingPort);
         }
     }
 
