@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using VRPlayer.Constants;
+using VRPlayer.GUIs;
+using VRPlayer.Scenes;
+using VRStandardAssets.Utils;
+using Xunit;
+
+namespace VRPlayer.Tests
+{
+    public class GazeAndStartTests : EngineTest
+    {
+        public GazeAndStartTests()
+        {
+            ScenePrefabs.Register();
+        }
+
+        /// <summary>The Loading scene's object with its two titles, and the native messages' receiver.</summary>
+        private static LoadingScene BuildLoading()
+        {
+            var go = new GameObject("LoadingScene");
+            go.SetActive(false);
+            LoadingScene loading = go.AddComponent<LoadingScene>();
+            loading.moonplayerTitle = new GameObject("Moonplayer Title");
+            loading.moonplayerChinaTitle = new GameObject("Moonplayer China Title");
+            new GameObject("PlatformMsgReceiver").AddComponent<PlatformMsgReceiver>();
+            go.SetActive(true);
+            return loading;
+        }
+
+        /// <summary>A gaze button straight ahead of the camera, 5 units out; a next page button if asked.</summary>
+        private static VRInteractiveItem Button(bool nextPage = false)
+        {
+            var go = new GameObject("Button", typeof(BoxCollider), typeof(VRInteractiveItem));
+            go.SetActive(false);
+            go.transform.position = new Vector3(0, 0, 5);
+            if (nextPage)
+            {
+                var list = new GameObject("List");
+                list.SetActive(false);
+                go.AddComponent<NextPageButton>().cylinderListController = list.AddComponent<CylinderListController>();
+            }
+            go.SetActive(true);
+            return go.GetComponent<VRInteractiveItem>();
+        }
+
+        [Fact]
+        public void GazingAtAButtonForTheDwellTimeClicksItOnceAndLookingAwayStopsIt()
+        {
+            NoviceHelpScene scene = new GameObject("NoviceHelpScene").AddComponent<NoviceHelpScene>();
+            int clicks = 0;
+            Button().OnClick += () => clicks++;
+
+            Frames(60);                 // 0.3 s before the gaze counts, then 0.7 s on the button
+            scene.UsedCamera.transform.rotation = Quaternion.Euler(0, 90, 0);
+            Frames(120);
+            scene.UsedCamera.transform.rotation = Quaternion.identity;
+            Frames(90);                 // the ring starts again from empty
+            Assert.Equal(0, clicks);
+
+            Frames(180);
+            Assert.Equal(1, clicks);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Theory]
+        [InlineData(null, SceneType.MAIN_MENU, 3f)]
+        [InlineData("/sdcard/Movies/a.mp4", SceneType.VIDEO_PLAYER, 0f)]
+        public void LoadingGoesOnToTheMainMenuAfterItsWaitAndFadeOrToThePlayerForANativePath(string path, string next, float seconds)
+        {
+            BuildLoading();
+            if (path != null)
+            {
+                GameObject.Find("PlatformMsgReceiver").SendMessage("OnEnterFromNative", "{\"videoPath\":\"" + path + "\"}");
+            }
+
+            while (SceneManager.GetActiveScene().name == "" && Time.time < 10)
+            {
+                Frames(1);
+            }
+
+            Assert.Equal(new[] { next }, SceneManager.Requested);
+            Assert.InRange(Time.time, seconds, seconds + 0.1f);
+            Assert.Equal(next, SceneManager.GetActiveScene().name);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void PermissionsRecordsItsKeyAndGoesOnToTheGuide()
+        {
+            new GameObject("PermissionsScene").AddComponent<PermissionsScene>();
+            Frames(1);
+
+            Assert.True(PlayerPrefs.HasKey("PERMISSION_CHECK"));
+            Assert.Equal(new[] { SceneType.NOVICE_HELP }, SceneManager.Requested);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void TheLoadingTitleFollowsTheLanguage()
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
+            LoadingScene loading = BuildLoading();
+
+            Assert.True(loading.moonplayerChinaTitle.activeSelf);
+            Assert.False(loading.moonplayerTitle.activeSelf);
+        }
+
+        [Fact]
+        public void AFadeOutDuringAFadeIsDroppedAndTheRunningFadeEndsOnce()
+        {
+            VRCameraFade fade = new GameObject("NoviceHelpScene").AddComponent<NoviceHelpScene>().UsedCameraFade;
+            int completed = 0;
+            Frames(100);                // the fade in is over
+            fade.OnFadeComplete += () => completed++;
+            fade.FadeOut(1f);
+            Frames(30);
+            fade.FadeOut(1f);           // a second press halfway through
+
+            Frames(31);
+            Assert.Equal(1, completed);
+            Assert.Equal(1f, fade.m_FadeImage.color.a);
+            Frames(60);
+            Assert.Equal(1, completed);
+        }
+
+        [Fact]
+        public void ThePageRingAnnouncesTheNextPageAndTheGazeLeavingIt()
+        {
+            NoviceHelpScene scene = new GameObject("NoviceHelpScene").AddComponent<NoviceHelpScene>();
+            var events = new List<string>();
+            scene.OnPreNextPage += () => events.Add("next");
+            scene.OnPrePageOut += () => events.Add("out");
+            Reticle reticle = scene.UsedCamera.GetComponent<Reticle>();
+            Button(nextPage: true);
+
+            Frames(60);                 // the ring's intro is over, the page ring fills
+            Assert.Equal(new[] { "next" }, events.Distinct());
+            Assert.True(reticle.IsPageStatus);
+
+            scene.UsedCamera.transform.rotation = Quaternion.Euler(0, 90, 0);
+            Frames(1);
+            Assert.Equal(new[] { "next", "out" }, events.Distinct());
+            Assert.False(reticle.IsPageStatus);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
