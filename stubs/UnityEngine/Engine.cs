@@ -452,7 +452,6 @@ namespace UnityEngine
                 {
                     Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
                     cc.gameObjectValue = copy;
-                    cc.name = copy.name;
                     copy.components.Add(cc);
                     map[c] = cc;
                     pairs.Add(new KeyValuePair<Component, Component>(c, cc));

@@ -13,7 +13,24 @@ namespace UnityEngine
         internal bool destroyed;
         internal bool destroyPending;
 
-        public string name { get; set; }
+        private string nameValue;
+
+        /// <summary>A component shares its GameObject's name, as in Unity.</summary>
+        public string name
+        {
+            get { return this is Component c && c.gameObjectValue != null ? c.gameObjectValue.name : nameValue; }
+            set
+            {
+                if (this is Component c && c.gameObjectValue != null)
+                {
+                    c.gameObjectValue.name = value;
+                }
+                else
+                {
+                    nameValue = value;
+                }
+            }
+        }
 
         internal static bool IsNull(Object o)
         {
@@ -225,7 +242,6 @@ namespace UnityEngine
             }
             Component component = (Component)Activator.CreateInstance(type, true);
             component.gameObjectValue = this;
-            component.name = name;
             if (type == typeof(RectTransform) && components.Count > 0)
             {
                 // A RectTransform takes the place of the plain Transform, as in Unity.
