@@ -240,6 +240,7 @@ namespace UnityEngine
                 rect.localPosition = old.localPosition;
                 rect.localRotation = old.localRotation;
                 rect.localScale = old.localScale;
+                rect.name = name;
                 components[0] = rect;
                 return rect;
             }

@@ -136,7 +136,7 @@ namespace VRPlayer.MedaiPlayer
         private bool ShouldRotateY()
         {
             float offsetY = Mathf.Abs(this.CameraRotationY - lastCameraRotationY);
-            VRVideoGUIInteractiveItem currChoice = (VRVideoGUIInteractiveItem)videoPlayScene.UsedVREyeRaycaster.CurrentInteractible;
+            VRVideoGUIInteractiveItem currChoice = videoPlayScene.UsedVREyeRaycaster.CurrentInteractible as VRVideoGUIInteractiveItem;
             DataModels.BaseVideoMedia currentVideo = videoController.CurrentVideo;
 
             if (offsetY >= CONTROLLER_ROTATE_THRESHOLD_Y)
@@ -157,7 +157,7 @@ namespace VRPlayer.MedaiPlayer
         {
             float offsetX = Mathf.Abs(this.CameraRotationX - lastCameraRotationX);
             DataModels.BaseVideoMedia currentVideo = videoController.CurrentVideo;
-            VRVideoGUIInteractiveItem currChoice = (VRVideoGUIInteractiveItem)videoPlayScene.UsedVREyeRaycaster.CurrentInteractible;
+            VRVideoGUIInteractiveItem currChoice = videoPlayScene.UsedVREyeRaycaster.CurrentInteractible as VRVideoGUIInteractiveItem;
 
             if (offsetX >= CONTROLLER_ROTATE_THRESHOLD_X)
             {

@@ -596,7 +596,7 @@ namespace VRPlayer.MedaiPlayer
                 return false;
             }
             VRVideoGUIInteractiveItem currentInteractive =
-              (VRVideoGUIInteractiveItem)videoPlayScene.UsedVREyeRaycaster.CurrentInteractible;
+              videoPlayScene.UsedVREyeRaycaster.CurrentInteractible as VRVideoGUIInteractiveItem;
 
             if (IsControllerUIActive())
             {
@@ -640,6 +640,7 @@ namespace VRPlayer.MedaiPlayer
                 if (VideoSourceWrapper.Instance != null)
                 {
                     VideoSourceWrapper.Instance.IntentVideo = null;
+                    VideoSourceWrapper.Instance.OutsideChainVideo = null;
                 }
             }
             // Sent in every case, including a plain component disable.
@@ -916,8 +917,7 @@ namespace VRPlayer.MedaiPlayer
                 expectedFastForwardTime = 0;
             }
 
-            VRVideoGUIInteractiveItem currentInteractive =
-              (VRVideoGUIInteractiveItem)videoPlayScene.UsedVREyeRaycaster.CurrentInteractible;
+            VRInteractiveItem currentInteractive = videoPlayScene.UsedVREyeRaycaster.CurrentInteractible;
 
             if (currentInteractive != null)
             {

@@ -11,12 +11,15 @@ namespace VRPlayer.Tests
 {
     internal static class LoopbackSettings
     {
+        /// <summary>The fixed loopback port that the tests start the metadata server stand-in on.</summary>
+        internal const int MetadataPort = 47312;
+
         /// <summary>Before anything reads them: every address the code names points at this machine.</summary>
         [ModuleInitializer]
         internal static void Apply()
         {
             Environment.SetEnvironmentVariable("VRPLAYER_SERVER_ADDRESS", "http://127.0.0.1:9/");
-            Environment.SetEnvironmentVariable("VRPLAYER_METADATA_SERVER", "http://127.0.0.1:9");
+            Environment.SetEnvironmentVariable("VRPLAYER_METADATA_SERVER", "http://127.0.0.1:" + MetadataPort);
             Environment.SetEnvironmentVariable("VRPLAYER_SSDP_ADDRESS", "127.0.0.1:9");
             Environment.SetEnvironmentVariable("VRPLAYER_SCAN_HOSTS", "127.0.0.1:9");
         }

@@ -15,12 +15,28 @@ namespace VRPlayer.Tests
     {
         public static T Fill<T>(T component) where T : Component
         {
+            Fill(new Component[] { component });
+            return component;
+        }
+
+        /// <summary>
+        /// Fills components of one scene together: each is the part of its own type for the
+        /// others, and the parts made are shared.
+        /// </summary>
+        public static void Fill(params Component[] components)
+        {
             var made = new Dictionary<Type, object>();
+            foreach (Component component in components)
+            {
+                made[component.GetType()] = component;
+            }
             var root = new GameObject("Scene parts");
             root.SetActive(false);
-            FillFields(component, root.transform, made);
+            foreach (Component component in components)
+            {
+                FillFields(component, root.transform, made);
+            }
             root.SetActive(true);
-            return component;
         }
 
         private static void FillFields(Component component, Transform root, Dictionary<Type, object> made)

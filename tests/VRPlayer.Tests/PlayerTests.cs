@@ -1,0 +1,355 @@
+using System.Collections.Generic;
+using System.Linq;
+using PluginUtils;
+using Servers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using VRPlayer.Constants;
+using VRPlayer.DataModels;
+using VRPlayer.GUIs;
+using VRPlayer.i18n;
+using VRPlayer.MedaiPlayer;
+using Xunit;
+
+namespace VRPlayer.Tests
+{
+    /// <summary>The player screen's jobs, each through its control on a player built as the scene holds it.</summary>
+    public class PlayerTests : EngineTest
+    {
+        private static LocalVideoMedia Chosen(string name = "a.mp4")
+        {
+            var video = new LocalVideoMedia(name, name, "/sdcard/Movies/", null, "h1", 60000, 10);
+            VideoSourceManager manager = VideoSourceManager.Instance;
+            manager.AddVideoToCategory(video, MediaType.LOCAL_VIDEO);
+            manager.SetIndex(manager.CurrentVideoCount() - 1);
+            return video;
+        }
+
+        private static PlayerScene Playing(LocalVideoMedia video = null)
+        {
+            var player = new PlayerScene();
+            PlayerScene.Run(1);
+            return player;
+        }
+
+        [Fact]
+        public void AChosenLocalVideoPlaysFromItsSavedPosition()
+        {
+            Chosen().LastWatched = 30000;
+            PlayerScene player = Playing();
+
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal("/sdcard/Movies/a.mp4", player.Decoder.loadedPath);
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, player.Decoder.GetCurrentState());
+            Assert.InRange(player.Decoder.GetSeekPosition(), 30000, 31000);
+            Assert.Equal("a.mp4", player.Controller.videoTitle.text);
+            Assert.True(player.Controller.videoRenderer.activeSelf);
+            Assert.False(player.Controller.dummyScreen.activeSelf);
+        }
+
+        [Fact]
+        public void ThePlayButtonPausesAndResumes()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+
+            player.Gaze(player.Controller.videoPlayButton);
+            int paused = player.Decoder.GetSeekPosition();
+            PlayerScene.Run(1);
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, player.Decoder.GetCurrentState());
+            Assert.Equal(paused, player.Decoder.GetSeekPosition());
+
+            player.Gaze(player.Controller.videoPlayButton);
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, player.Decoder.GetCurrentState());
+            Assert.True(player.Decoder.GetSeekPosition() > paused);
+        }
+
+        [Fact]
+        public void TheSeekBarClickedAtAPointSeeksThere()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            VideoProgressBar bar = player.Controller.videoProgressBar;
+            // The gaze meets the bar a quarter of its 0.6 length from its left end.
+            bar.progressBarLeftPoint.transform.position = new Vector3(-0.15f, 0, 0);
+
+            player.Gaze(bar);
+
+            Assert.InRange(player.Decoder.GetSeekPosition(), 15000, 16000);
+        }
+
+        [Fact]
+        public void TheVolumeBarSetsThePlayerAndTheDeviceAndKeepsIt()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            VideoVolumeProgress bar = player.Add<VideoVolumeProgress>();
+            bar.progressBarLeftPoint.transform.position = new Vector3(-0.45f, 0, 0);
+
+            player.Gaze(bar);
+            PlayerScene.Run(1);
+
+            // Three quarters of the bar: of the device's 15 steps, 11 (truncated).
+            Assert.Equal(0.75f, player.Decoder.volume, 3);
+            Assert.Equal(11, VolumeUtil.getStreamVolume());
+            Assert.Equal(11f, PlayerPrefs.GetFloat(PlayerPrefKey.VOLUME_VALUE));
+            Assert.Equal(11 / 15f, bar.progressBarImage.fillAmount, 3);
+        }
+
+        [Fact]
+        public void TheDistanceBarAndTheSwipesMoveTheScreenAndSeek()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            VideoScreenProgress bar = player.Add<VideoScreenProgress>();
+            bar.progressBarLeftPoint.transform.position = new Vector3(-0.15f, 0, 0);
+            Transform screen = player.Controller.videoRenderer.transform;
+
+            player.Gaze(bar);
+            Assert.Equal(5.15f, screen.localPosition.z, 3);
+            Assert.Equal(0.25f, bar.progressBarImage.fillAmount, 3);
+
+            // A swipe up brings the screen 0.08 closer each frame; one to the left jumps 20 s ahead.
+            Input.mousePosition = Vector3.zero;
+            Input.PressButton("Fire1");
+            PlayerScene.Run(0.1f);
+            Input.mousePosition = new Vector3(0, 200, 0);
+            PlayerScene.Run(0.5f);
+            int position = player.Decoder.GetSeekPosition();
+            Input.mousePosition = new Vector3(-150, 0, 0);
+            PlayerScene.Run(0.1f);
+            Input.ReleaseButton("Fire1");
+            PlayerScene.Run(0.1f);
+
+            Assert.Equal(4.75f, screen.localPosition.z, 3);
+            Assert.Equal(4.75f, PlayerPrefs.GetFloat(PlayerPrefKey.VIDEO_RENDERER_TRANSLATE), 3);
+            Assert.InRange(player.Decoder.GetSeekPosition(), position + 20000, position + 20300);
+            Assert.False(player.Controller.IsControllerUIActive());
+        }
+
+        [Fact]
+        public void NextAndPreviousPlayTheNeighbours()
+        {
+            Chosen("a.mp4");
+            Chosen("b.mp4");
+            Chosen("c.mp4");
+            VideoSourceManager.Instance.SetIndex(1);
+            PlayerScene player = Playing();
+            VideoNextButton next = player.Add<VideoNextButton>();
+            VideoNextButton previous = player.Add<VideoNextButton>();
+            previous.forward = false;
+
+            player.Gaze(next);
+            Assert.Equal("/sdcard/Movies/c.mp4", player.Decoder.loadedPath);
+            Assert.Equal("c.mp4", player.Controller.videoTitle.text);
+            player.Gaze(next);
+            Assert.Equal("/sdcard/Movies/c.mp4", player.Decoder.loadedPath);
+            player.Gaze(previous);
+            Assert.Equal("/sdcard/Movies/b.mp4", player.Decoder.loadedPath);
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, player.Decoder.GetCurrentState());
+        }
+
+        [Fact]
+        public void HomeAndTheBackKeySaveThePositionAndFadeToTheMainMenu()
+        {
+            LocalVideoMedia video = Chosen();
+            PlayerScene player = Playing();
+            // Played through the two seconds of gaze and the one-second fade.
+            player.Gaze(player.Add<VideoHomeButton>());
+            Assert.Equal(SceneType.MAIN_MENU, SceneManager.GetActiveScene().name);
+            Assert.InRange(video.LastWatched, 3000, 4500);
+
+            player = Playing();
+            PlayerScene.Run(1);
+            int position = player.Decoder.GetSeekPosition();
+            Input.PressButton("Cancel");
+            PlayerScene.Run(0.1f);
+            Input.ReleaseButton("Cancel");
+            PlayerScene.Run(1.1f);
+            Assert.Equal(new[] { SceneType.MAIN_MENU, SceneType.MAIN_MENU }, SceneManager.Requested);
+            Assert.InRange(video.LastWatched, position + 900, position + 1300);
+        }
+
+        [Fact]
+        public void ProjectionAndStereoButtonsChangeTheRenderTypeAndTheRendererShown()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            VideoPlayController controller = player.Controller;
+            controller.video180Button.projectionType = VideoProjectionType._180;
+            controller.video360Button.projectionType = VideoProjectionType._360;
+            controller.videoLeftRightButton.stereoType = VideoStereoType.LeftRight;
+            controller.videoUpDownButton.stereoType = VideoStereoType.UpDown;
+            GameObject[] renderers = { controller.monoRenderer, controller.gvrStereoRenderer, controller.gvrStereoRendererOU,
+                controller.panoramicRenderer, controller.gvrPanoramicStereoRendererSBS, controller.gvrPanoramicStereoRenderer,
+                controller.oneEightyRenderer, controller.gvrOneEightyStereoRenderer, controller.gvrOneEightyStereoRendererOU };
+            var steps = new (Component button, string renderType, GameObject renderer)[]
+            {
+                (controller.video180Button, "one_eighty", controller.oneEightyRenderer),
+                (controller.video360Button, "panoramic", controller.panoramicRenderer),
+                (controller.videoLeftRightButton, "panoramic_stereo_sbs", controller.gvrPanoramicStereoRendererSBS),
+                (controller.videoUpDownButton, "panoramic_stereo_ou", controller.gvrPanoramicStereoRenderer),
+                (controller.video2DButton, "stereo_ou", controller.gvrStereoRendererOU),
+                (controller.videoNormalButton, "mono", controller.monoRenderer),
+            };
+
+            foreach (var step in steps)
+            {
+                player.Gaze(step.button);
+                Assert.Equal(step.renderType, controller.CurrentVideo.RenderType);
+                Assert.Equal(step.renderer, Assert.Single(renderers, renderer => renderer.activeSelf));
+            }
+        }
+
+        [Fact]
+        public void ADefinitionSwitchesTheFeaturedSourceAndResumesThere()
+        {
+            var video = new FeaturedVideoMedia { title = "Featured", duration = 60, sources = new List<Source> {
+                new Source { url = "http://127.0.0.1/sd.mp4", quality = VideoDefinitionType.SD, width = 640, height = 360 },
+                new Source { url = "http://127.0.0.1/hd.mp4", quality = VideoDefinitionType.HD, width = 1280, height = 720 } } };
+            video.InitJsonConvertDefaultSource();
+            VideoSourceManager.Instance.IntentVideo = video;
+            PlayerScene player = Playing();
+            player.Controller.videoSDButton.videoDefinitionType = VideoDefinitionType.SD;
+            Assert.Equal("http://127.0.0.1/hd.mp4", player.Decoder.loadedPath);
+            PlayerScene.Run(10);
+
+            player.Gaze(player.Controller.videoSDButton);
+            int switched = player.Decoder.GetSeekPosition();
+            PlayerScene.Run(0.5f);
+
+            Assert.Equal("http://127.0.0.1/sd.mp4", player.Decoder.loadedPath);
+            Assert.InRange(player.Decoder.GetSeekPosition(), switched, switched + 600);
+            Assert.Equal("SD", player.Controller.videoDefinitionButton.text);
+        }
+
+        [Fact]
+        public void AnAudioTrackIsPickedFromTheTrackList()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            player.Decoder.tracks.Add(new TrackItem(0, "English"));
+            player.Decoder.tracks.Add(new TrackItem(1, "Japanese"));
+            TrackButton button = player.Add<TrackButton>();
+            PlayerScene.Run(0.2f);
+
+            player.Gaze(button);
+            ExtendCanvas list = button.trackController.extendPanelUI.extendCanvas;
+            ExtendListItem[] rows = list.GetComponentsInChildren<ExtendListItem>();
+            Assert.Equal(new[] { "English", "Japanese" }, rows.Select(row => row.Name));
+            player.Gaze(rows[1]);
+
+            Assert.Equal(1, player.Decoder.getAudioSelectedTrack());
+            Assert.Equal("Japanese", player.Controller.CurrentVideo.CurrentAudioTrack);
+            Assert.Equal(Translation.GetLanguage("AUDIO_TRACK_LOAD_SUCCESS"), ToastUtils.Instance.LastToast);
+        }
+
+        [Fact]
+        public void LockFixesTheControlsToTheViewAndTwoTapsUnlock()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            LockButton lockButton = player.Controller.lockButton;
+
+            player.Gaze(lockButton);
+            Assert.True(lockButton.IsLockMode);
+            Assert.Equal(player.Scene.UsedCamera.transform, lockButton.videoControllerRectTransform.parent);
+            PlayerScene.Tap();
+            Assert.True(lockButton.IsLockMode);
+            PlayerScene.Tap();
+
+            Assert.False(lockButton.IsLockMode);
+            Assert.Null(lockButton.videoControllerRectTransform.parent);
+            Assert.True(player.Controller.IsControllerUIActive());
+        }
+
+        [Fact]
+        public void RecenterCountsDownAndTurnsTheVideoToTheView()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            player.Scene.UsedCamera.transform.localRotation = Quaternion.Euler(0, 30, 0);
+            GameObject countDown = player.Controller.recenterButton.GetComponent<RecenterButton>().gvrRecenterController;
+
+            player.Gaze(player.Controller.recenterButton.transform);
+            Assert.True(countDown.activeSelf);
+            Assert.Equal(0, player.Container.transform.eulerAngles.y, 3);
+            PlayerScene.Run(4);
+
+            Assert.False(countDown.activeSelf);
+            Assert.Equal(30, player.Container.transform.eulerAngles.y, 3);
+        }
+
+        [Fact]
+        public void TheGuideInThePlayerEndsTheNoviceMode()
+        {
+            PlayerPrefs.SetString(PlayerPrefKey.NOVICEING, PlayerPrefKey.NOVICEING);
+            VideoSourceManager.Instance.NoviceHelpVideo = new LocalVideoMedia("guide", "guide.mp4", "/sdcard/", null, null, 60000, 10);
+            Chosen();
+            PlayerScene player = Playing();
+            Assert.Equal("/sdcard/guide.mp4", player.Decoder.loadedPath);
+
+            for (int step = 3; step <= 7; step++)
+            {
+                Assert.Equal(Translation.GetLanguage("NOVICE_SETUP_" + step + "_HINT"), player.Guide.hintText.text);
+                player.Gaze(player.Guide.nextSetupVrItem);
+            }
+            PlayerScene.Run(1.1f);
+
+            Assert.False(PlayerPrefs.HasKey(PlayerPrefKey.NOVICEING));
+            Assert.True(PlayerPrefs.HasKey(PlayerPrefKey.NOVICE_HELP));
+            Assert.Equal(SceneType.MAIN_MENU, SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void PlayingALocalVideoWithAHashLongEnoughSendsItsMetadata()
+        {
+            var server = new MetadataServer(LoopbackSettings.MetadataPort);
+            server.Start();
+            try
+            {
+                Chosen();
+                PlayerScene player = Playing();
+                PlayerScene.Run(60);
+                FramesUntil(() => server.ReceivedForms.Count > 0);
+
+                Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.END, player.Decoder.GetCurrentState());
+                Assert.Contains("sign", server.ReceivedForms.Single().Keys);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void AfterAPushedLinkTheVideoOpenedFromTheMenuPlays()
+        {
+            LocalVideoMedia chosen = Chosen();
+            // As AirPlayDataService makes a pushed link.
+            VideoSourceManager.Instance.OutsideChainVideo = new LocalVideoMedia { Name = "http://127.0.0.1/pushed.mp4" };
+            PlayerScene player = Playing();
+            Assert.Equal("http://127.0.0.1/pushed.mp4", player.Decoder.loadedPath);
+            player.Gaze(player.Add<VideoHomeButton>());
+
+            player = Playing();
+
+            Assert.Equal(chosen.Path, player.Decoder.loadedPath);
+        }
+
+        [Fact]
+        public void ThePlayerTakesTheGazeOnAPlainInteractiveItem()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            ExtendBackButton back = player.Add<ExtendBackButton>();
+
+            player.Gaze(back);
+            Assert.True(player.Controller.IsControllerUIActive());
+            back.GetComponent<BoxCollider>().enabled = true;
+            PlayerScene.Tap();
+
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
