@@ -25,7 +25,7 @@ namespace VRPlayer.Tests
             return video;
         }
 
-        private static PlayerScene Playing(LocalVideoMedia video = null)
+        private static PlayerScene Playing()
         {
             var player = new PlayerScene();
             PlayerScene.Run(1);
@@ -350,6 +350,126 @@ namespace VRPlayer.Tests
             PlayerScene.Tap();
 
             Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void PlaybackResumesOnlyFarFromBothEnds()
+        {
+            foreach (int saved in new[] { 4000, 56000 })
+            {
+                Engine.Reset();
+                Chosen().LastWatched = saved;
+                PlayerScene player = Playing();
+                Assert.InRange(player.Decoder.GetSeekPosition(), 0, 1000);
+            }
+        }
+
+        [Fact]
+        public void SwipesStopAtTheNearestScreenAndDoNothingWhileLocked()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            Transform screen = player.Controller.videoRenderer.transform;
+            Input.mousePosition = Vector3.zero;
+            Input.PressButton("Fire1");
+            PlayerScene.Run(0.1f);
+            Input.mousePosition = new Vector3(0, 200, 0);
+            PlayerScene.Run(10);
+            Assert.InRange(screen.localPosition.z, VideoPlayController.MIN_VIDEO_RENDERER_TRANSLATE - 0.08f, VideoPlayController.MIN_VIDEO_RENDERER_TRANSLATE);
+            Input.ReleaseButton("Fire1");
+            PlayerScene.Run(0.5f);
+
+            player.Gaze(player.Controller.lockButton);
+            float locked = screen.localPosition.z;
+            int position = player.Decoder.GetSeekPosition();
+            Input.mousePosition = Vector3.zero;
+            Input.PressButton("Fire1");
+            PlayerScene.Run(0.1f);
+            Input.mousePosition = new Vector3(-150, -200, 0);
+            PlayerScene.Run(0.5f);
+            Assert.Equal(locked, screen.localPosition.z);
+            Assert.InRange(player.Decoder.GetSeekPosition(), position, position + 1000);
+        }
+
+        [Fact]
+        public void LookingUpWhileLockedShowsTheHintThenUnlocks()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            player.Gaze(player.Controller.lockButton);
+            Transform head = player.Scene.UsedCamera.transform;
+            GameObject hint = player.Controller.unLockController.unlockHint;
+
+            head.localRotation = Quaternion.Euler(30, 0, 0);
+            PlayerScene.Run(0.1f);
+            Assert.True(hint.activeSelf);
+            Assert.True(player.Controller.lockButton.IsLockMode);
+            head.localRotation = Quaternion.Euler(40, 0, 0);
+            PlayerScene.Run(0.1f);
+
+            Assert.False(player.Controller.lockButton.IsLockMode);
+            Assert.False(hint.activeSelf);
+        }
+
+        [Fact]
+        public void AtTheEndTheControlsComeBackUnlockedAndThePositionIsCleared()
+        {
+            LocalVideoMedia video = Chosen();
+            video.LastWatched = 30000;
+            PlayerScene player = Playing();
+            player.Gaze(player.Controller.lockButton);
+            PlayerScene.Run(30);
+
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.END, player.Decoder.GetCurrentState());
+            Assert.False(player.Controller.lockButton.IsLockMode);
+            Assert.True(player.Controller.IsControllerUIActive());
+            Assert.Equal(0, video.LastWatched);
+        }
+
+        [Fact]
+        public void MetadataWaitsFor60PercentOr60Seconds()
+        {
+            var server = new MetadataServer(LoopbackSettings.MetadataPort);
+            server.Start();
+            try
+            {
+                Chosen();
+                PlayerScene player = Playing();
+                PlayerScene.Run(30);
+                player.Gaze(player.Add<VideoHomeButton>());
+                System.Threading.Thread.Sleep(300);
+                PlayerScene.Run(2);
+                Assert.Empty(server.ReceivedForms);
+
+                Chosen("long.mp4").Duration = 600000;
+                player = Playing();
+                player.Decoder.duration = 600000;
+                PlayerScene.Run(60);
+                player.Gaze(player.Add<VideoHomeButton>());
+                FramesUntil(() => server.ReceivedForms.Count > 0);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void TheGuideOnAnOpenedVideoEndsByPlayingIt()
+        {
+            PlayerPrefs.SetString(PlayerPrefKey.NOVICEING, PlayerPrefKey.NOVICEING);
+            VideoSourceManager.Instance.NoviceHelpVideo = new LocalVideoMedia("guide", "guide.mp4", "/sdcard/", null, null, 60000, 10);
+            VideoSourceManager.Instance.IntentVideo = new LocalVideoMedia("x", "x.mp4", "/sdcard/Download/", null, null, 60000, 10);
+            PlayerScene player = Playing();
+            for (int step = 3; step <= 7; step++)
+            {
+                player.Gaze(player.Guide.nextSetupVrItem);
+            }
+            PlayerScene.Run(1.1f);
+            Assert.Equal(SceneType.VIDEO_PLAYER, SceneManager.GetActiveScene().name);
+
+            player = Playing();
+            Assert.Equal("/sdcard/Download/x.mp4", player.Decoder.loadedPath);
         }
     }
 }

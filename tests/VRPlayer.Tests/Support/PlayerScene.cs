@@ -13,8 +13,9 @@ namespace VRPlayer.Tests
     /// <summary>
     /// The VideoPlayer scene as Unity loads it: the prefabs BaseScene builds the camera rig from, the
     /// scene's object (VideoPlayScene, its guide and unlock controller) and the object tagged
-    /// VideoController, all filled by SceneParts. The controller's objects and its controls of one
-    /// type (renderers, projection, stereo and definition buttons) each get their own object.
+    /// VideoController (VideoPlayController, VideoContainer), filled together by SceneParts. Their
+    /// GameObject fields (renderers, panels) and their controls of one type (projection, stereo and
+    /// definition buttons, labels) each get their own object, as in the scene.
     /// </summary>
     public class PlayerScene
     {
@@ -43,7 +44,6 @@ namespace VRPlayer.Tests
                 {
                     field.SetValue(component, Part(field.Name, root));
                 }
-                // Its controls of one type each get their own; labels need no filling.
                 foreach (FieldInfo field in fields.Where(field => field.FieldType.IsSubclassOf(typeof(MonoBehaviour)) && fields.Count(other => other.FieldType == field.FieldType) > 1))
                 {
                     Component part = Part(field.Name, root).AddComponent(field.FieldType);
@@ -56,6 +56,7 @@ namespace VRPlayer.Tests
             }
             Controller.vrControllerUI.AddComponent<CanvasGroup>();
             Controller.vrBackgroundUI.AddComponent<CanvasGroup>();
+            // The lock button's gaze item and label, and the subtitle controller's line, as the scene has them.
             Controller.lockButton = Part("Lock", root).AddComponent<LockButton>();
             Controller.lockButton.gameObject.AddComponent<VRVideoGUIInteractiveItem>();
             Controller.lockButton.gameObject.AddComponent<Text>();
