@@ -281,6 +281,23 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void ATapRecentersTheHeadOnAFlatVideoAndTurnsA360VideoToIt()
+        {
+            LocalVideoMedia video = Chosen();
+            PlayerScene player = Playing();
+            Transform head = player.Scene.UsedCamera.transform;
+            head.localRotation = Quaternion.Euler(0, 40, 0);
+            PlayerScene.Tap();
+            Assert.Equal(0, head.eulerAngles.y, 3);
+
+            video.SetProjection(VideoProjectionType._360);
+            head.localRotation = Quaternion.Euler(0, 40, 0);
+            PlayerScene.Tap();
+            Assert.Equal(40, head.eulerAngles.y, 3);
+            Assert.Equal(40, player.Container.transform.eulerAngles.y, 3);
+        }
+
+        [Fact]
         public void TheGuideInThePlayerEndsTheNoviceMode()
         {
             PlayerPrefs.SetString(PlayerPrefKey.NOVICEING, PlayerPrefKey.NOVICEING);
