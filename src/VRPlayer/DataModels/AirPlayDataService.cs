@@ -121,7 +121,7 @@ namespace VRPlayer.DataModels
                         
                         PluginUtils.Umeng.Event(UmengEventType.UNITY_RECEIVE_PC_PUSH);
                         this.manager.OutsideChain=rs.result;
-                        this.manager.OutsideChainVideo=new LocalVideoMedia();
+                        this.manager.OutsideChainVideo=new BaseVideoMedia();
                         // A fresh Guid is made on each call, so the same pushed link gets a new Id
                         // every time.
                         this.manager.OutsideChainVideo.Id=Guid.NewGuid().ToString();
