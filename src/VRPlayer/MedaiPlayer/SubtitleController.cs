@@ -29,6 +29,7 @@ namespace VRPlayer.MedaiPlayer
 		private bool m_LoadingSubtitle;
 		private bool m_FailedLoadingCurrentSubtitle;
 	    private Thread m_Thread;
+		private DataModels.BaseVideoMedia m_SearchedVideo;
 
 		public bool needFixSubtitleIndex { get; set; }
 
@@ -65,8 +66,6 @@ namespace VRPlayer.MedaiPlayer
 		private void Start ()
 		{
 			m_SubtitleText = GetComponentInChildren<Text>();
-			
-			StartCoroutine(SearchSubtitles());
 		}
 
 		private IEnumerator SearchSubtitles()
@@ -84,6 +83,12 @@ namespace VRPlayer.MedaiPlayer
 		
 		private void Update()
 		{
+			if (CurrentVideo != m_SearchedVideo)
+			{
+				m_SearchedVideo = CurrentVideo;
+				StartCoroutine(SearchSubtitles());
+			}
+
 			subtitleButton.SubtitleEnable = IsVideoHasSubtitleFiles();
 
 			if (!subtitleButton.SubtitleEnable)
@@ -117,7 +122,9 @@ namespace VRPlayer.MedaiPlayer
 
 		private void LoadSubtitle(string fileName)
 		{
-			if (fileName == null || m_LoadingSubtitle)
+			if (m_LoadingSubtitle)
+				return;
+			if (fileName == null)
 			{
                 ResetSub();
 				return;
@@ -344,7 +351,7 @@ namespace VRPlayer.MedaiPlayer
 			m_SubtitleText.text = string.Empty;
 			foreach (SubtitleItem item in m_SubTitleContent)
 			{
-				if (item.EndTime < videoController.SeekPosition)
+				if (item.EndTime < videoController.SeekPosition && m_IndexSubtitle < m_SubTitleContent.Count - 1)
 					m_IndexSubtitle++;
 				else
 					break;
@@ -382,7 +389,7 @@ namespace VRPlayer.MedaiPlayer
 					m_NeedUpdateSubtitle = false;
 				}
 			}
-			else if (videoController.SeekPosition > current.EndTime)
+			else if (videoController.SeekPosition > current.EndTime && m_IndexSubtitle < m_SubTitleContent.Count - 1)
 			{
 				m_IndexSubtitle++;
 				current = m_SubTitleContent[m_IndexSubtitle];

@@ -15,7 +15,7 @@ namespace VRPlayer.Tests
     {
         public static T Fill<T>(T component) where T : Component
         {
-            var made = new Dictionary<Type, object>();
+            var made = new Dictionary<Type, object> { { component.GetType(), component } };
             var root = new GameObject("Scene parts");
             root.SetActive(false);
             FillFields(component, root.transform, made);

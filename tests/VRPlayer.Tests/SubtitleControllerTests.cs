@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Threading;
+using PluginUtils;
+using Servers;
+using UnityEngine;
+using UnityEngine.UI;
+using VRPlayer.Constants;
+using VRPlayer.DataModels;
+using VRPlayer.GUIs;
+using VRPlayer.MedaiPlayer;
+using VRStandardAssets.Utils;
+using Xunit;
+
+namespace VRPlayer.Tests
+{
+    /// <summary>
+    /// SubtitleController in the player scene: finding a video's subtitle, loading it from the
+    /// phone or the streaming server, and showing its cues in time.
+    /// </summary>
+    public class SubtitleControllerTests : EngineTest
+    {
+        private const string Cues = "1\n00:00:01,000 --> 00:00:02,000\nOne\nline two\n\n" +
+                                    "2\n00:00:03,000 --> 00:00:04,000\nTwo\n\n" +
+                                    "3\n00:00:05,000 --> 00:00:06,000\nThree\n";
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "subtitles-" + Guid.NewGuid().ToString("N"));
+        private SubtitleController subtitles;
+
+        public SubtitleControllerTests()
+        {
+            Directory.CreateDirectory(folder);
+            ToastUtils.Instance.LastToast = null;
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Directory.Delete(folder, true);
+        }
+
+        private string Shown
+        {
+            get { return subtitles.GetComponentInChildren<Text>().text; }
+        }
+
+        private LocalVideoMedia LocalVideo(string name, byte[] subtitle)
+        {
+            File.WriteAllText(Path.Combine(folder, name), "video");
+            File.WriteAllBytes(Path.Combine(folder, Path.ChangeExtension(name, ".srt")), subtitle);
+            return new LocalVideoMedia { Name = name, ParentPath = folder + "/" };
+        }
+
+        /// <summary>
+        /// The player scene as SubtitleController meets it, playing video (null: the current one of
+        /// VideoSourceWrapper) once its subtitle has loaded. The player itself needs the headset's
+        /// parts, so it stays inactive and its Start's call that matters here, Play, is made here.
+        /// </summary>
+        private void StartPlayer(BaseVideoMedia video)
+        {
+            var holder = new GameObject("Subtitle");
+            holder.SetActive(false);
+            new GameObject("Subtitle text").AddComponent<Text>().transform.SetParent(holder.transform, false);
+            subtitles = SceneParts.Fill(holder.AddComponent<SubtitleController>());
+            subtitles.videoController.gameObject.SetActive(false);
+            subtitles.videoController.CurrentVideo = video;
+            holder.SetActive(true);
+            subtitles.videoController.Play();
+            WaitForTheLoadedToast();
+        }
+
+        /// <summary>
+        /// Runs frames that take no game time, so the video stands still, until the toast says the
+        /// subtitle has loaded on its thread.
+        /// </summary>
+        private static void WaitForTheLoadedToast()
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (ToastUtils.Instance.LastToast == null)
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Engine.RunFrame(0);
+                Thread.Sleep(5);
+            }
+            ToastUtils.Instance.LastToast = null;
+        }
+
+        private void PlayUntil(int position, string shown)
+        {
+            FramesUntil(() => subtitles.videoController.SeekPosition >= position);
+            Assert.Equal(shown, Shown);
+        }
+
+        private void SeekTo(int position, string shown)
+        {
+            subtitles.videoController.SeekTo(position);
+            Frames(1);
+            Assert.Equal(shown, Shown);
+        }
+
+        [Fact]
+        public void ALocalVideosSubtitleShowsEachCueWhileItsTimeLasts()
+        {
+            StartPlayer(LocalVideo("movie.mp4", Encoding.UTF8.GetBytes(Cues)));
+
+            PlayUntil(1100, "One" + Environment.NewLine + "line two");
+            PlayUntil(2100, "");
+            PlayUntil(3100, "Two");
+        }
+
+        [Fact]
+        public void ASeekShowsTheCueAtTheNewPosition()
+        {
+            StartPlayer(LocalVideo("movie.mp4", Encoding.UTF8.GetBytes(Cues)));
+            PlayUntil(1100, "One" + Environment.NewLine + "line two");
+
+            SeekTo(5500, "Three");
+            SeekTo(3500, "Two");
+        }
+
+        [Fact]
+        public void CuesComeBackAfterTheVideoWentPastTheLastOne()
+        {
+            StartPlayer(LocalVideo("movie.mp4", Encoding.UTF8.GetBytes(Cues)));
+            PlayUntil(6100, "");
+
+            SeekTo(3500, "Two");
+            // and after a seek past the last one
+            SeekTo(9000, "");
+            SeekTo(5500, "Three");
+        }
+
+        [Fact]
+        public void AGbkSubtitleShowsItsChineseText()
+        {
+            string line = "今天天气很好，我们一起去公园散步吧。这部电影的字幕是用简体中文写的。";
+            StartPlayer(LocalVideo("movie.mp4", Encoding.GetEncoding("GBK").GetBytes(Cues.Replace("Two", line))));
+
+            PlayUntil(3100, line);
+        }
+
+        [Fact]
+        public void TheNextLocalVideoGetsItsSubtitle()
+        {
+            LocalVideo("a.mp4", Encoding.UTF8.GetBytes(Cues));
+            LocalVideo("b.mp4", Encoding.UTF8.GetBytes(Cues.Replace("One", "Bee")));
+            new GameObject("Receiver").AddComponent<PlatformMsgReceiver>().OnVideosInfo("{\"videos\":[" +
+                "{\"id\":\"1\",\"name\":\"a.mp4\",\"parentPath\":\"" + folder + "/\"}," +
+                "{\"id\":\"2\",\"name\":\"b.mp4\",\"parentPath\":\"" + folder + "/\"}]}");
+            StartPlayer(null);
+            var next = new GameObject("Next");
+            next.SetActive(false);
+            VideoNextButton button = next.AddComponent<VideoNextButton>();
+            button.videoController = subtitles.videoController;
+            button.videoPlayScene = subtitles.videoController.videoPlayScene;
+            next.SetActive(true);
+            PlayUntil(1100, "One" + Environment.NewLine + "line two");
+
+            next.GetComponent<VRVideoGUIInteractiveItem>().Click();
+            WaitForTheLoadedToast();
+            PlayUntil(1100, "Bee" + Environment.NewLine + "line two");
+        }
+
+        [Fact]
+        public void AnAirPlayVideosSubtitleIsFetchedFromTheStreamingServer()
+        {
+            File.WriteAllText(Path.Combine(folder, "movie.mp4"), "video");
+            File.WriteAllText(Path.Combine(folder, "movie.srt"), Cues);
+            var server = new StreamingServer(folder, 0, "127.0.0.1:0");
+            server.Start();
+            try
+            {
+                VideoSourceManager manager = VideoSourceManager.Instance;
+                manager.SetCurrentCategory(MediaType.AIR_PLAY_VIDEO);
+                manager.ConnectToServer(server.ConfigUrl);
+                FramesUntil(() => manager.CurrentItemCount() == 1);
+                // Picked from the subtitle list, as ExtendListItem does.
+                manager.GetCurrentVideoMedia().CurrentSubtitle = "movie.srt";
+                StartPlayer(null);
+
+                PlayUntil(1100, "One" + Environment.NewLine + "line two");
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+    }
+}
