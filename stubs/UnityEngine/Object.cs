@@ -225,6 +225,7 @@ namespace UnityEngine
             }
             Component component = (Component)Activator.CreateInstance(type, true);
             component.gameObjectValue = this;
+            component.name = name;
             if (type == typeof(RectTransform) && components.Count > 0)
             {
                 // A RectTransform takes the place of the plain Transform, as in Unity.
@@ -243,7 +244,6 @@ namespace UnityEngine
                 components[0] = rect;
                 return rect;
             }
-            component.name = name;
             components.Add(component);
             return component;
         }

@@ -227,26 +227,11 @@ namespace VRPlayer.GUIs {
         }
 
         /// <summary>
-        /// Returns the current list to page 0 and reloads the items of the canvases still loaded. A
-        /// window of three pages includes one page that does not fit the two-page start state, and
-        /// that tail page is removed.
+        /// Returns the current list to page 0 with its pages 0 and 1 built again, whichever pages
+        /// were loaded.
         /// </summary>
         public void ResetCurrentList() {
-            ResetListAngle(currentListInfo);
-            foreach (var pageCanvas in currentListInfo.PageCanvases) {
-                pageCanvas.ReloadingItems();
-            }
-            // With fewer than three pages loaded, the list already holds only pages 0 and 1, so
-            // there is nothing to trim.
-            if (currentListInfo.PageDeque.Count < PAGE_DEQUE_MAX_COUNT) {
-                return;
-            }
-            var pageCanvasRight = OfferLast(currentListInfo.PageDeque);
-            if (pageCanvasRight != null) {
-                pageCanvasRight.ReloadingItems();
-                Destroy(pageCanvasRight.gameObject);
-                currentListInfo.PageCanvases.Remove(pageCanvasRight);
-            }
+            ResetAllList(currentListInfo);
         }
 
         /// <summary>

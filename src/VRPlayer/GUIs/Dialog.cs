@@ -38,7 +38,7 @@ namespace VRPlayer.GUIs
             }
         }
 
-        void Start()
+        void OnEnable()
         {
             title.text = i18n.Translation.GetLanguage("DIALOG_TITLE");
             cancel.text = i18n.Translation.GetLanguage("DIALOG_CANCEL");

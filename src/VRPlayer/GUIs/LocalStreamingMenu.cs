@@ -165,7 +165,7 @@ namespace VRPlayer.GUIs
 						for (int j = 0; j < airPlayServerList.Count; j++) {
 							if (airPlayServerList [j].Device.Location == location) {
 								// A server seen again gets its TTL reset to 6; each merge lowers
-								// every listed item by one, so a server missing from six searches
+								// every listed item by one, so a server missing from five searches
 								// in a row drops out.
 								airPlayServerList [j].Ttl = 6;
 								ok = false;
@@ -178,6 +178,7 @@ namespace VRPlayer.GUIs
 							AirPlayComputerItem item = Instantiate (airPlayComputerItemPrefab);
 							airPlayFilteredServerList.Add(item);
 							item.Device = ssdpLocator.Devices [i];
+							item.Ttl = AirPlayComputerItem.DefaultTtl;
 							// The lambda captures this item, so a click selects it alone and
 							// clears the status line.
 							item.OnClick += ()=>{

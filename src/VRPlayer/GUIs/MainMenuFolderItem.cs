@@ -135,9 +135,9 @@ namespace VRPlayer.GUIs
             nameTitle.text = StringUtils.GetTitleAbbreviate(Uri.UnescapeDataString(videoFolder.FolderName), FOLDER_TITLE_MAX_LENGTH);
         }
 
-        private IEnumerator UpdateThumbnail()
+        private IEnumerator UpdateThumbnail(int index)
         {
-            BaseVideoMedia videoMedia = videoFolder.VideoMediaList[loadedIndex];
+            BaseVideoMedia videoMedia = videoFolder.VideoMediaList[index];
             if (videoMedia.ThumbnailPath != null)
             {
                 string path = videoMedia.ThumbnailPath;
@@ -174,13 +174,12 @@ namespace VRPlayer.GUIs
 
         protected override void OnItemEnable()
         {
-            // Up to three loads start at once and all read the same loadedIndex, because it
-            // changes only after each download finishes.
+            // Up to three loads start at once, one for each of the first three videos.
             for (int i = 0; i < videoFolder.VideoMediaList.Count && i < 3; ++i)
             {
                 if (loadedIndex < videoFolder.VideoMediaList.Count && loadedIndex < 3)
                 {
-                    StartCoroutine(UpdateThumbnail());
+                    StartCoroutine(UpdateThumbnail(i));
                 }
             }
         }

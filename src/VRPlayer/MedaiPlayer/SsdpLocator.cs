@@ -64,11 +64,16 @@ namespace VRPlayer.MedaiPlayer
 
         /// <summary>
         /// Sends one M-SEARCH, then gathers the answers until timeoutSeconds of real time have
-        /// passed. A network error ends the search early with the devices found so far.
+        /// passed. A network error ends the search early with the devices found so far. Devices
+        /// starts empty, so a server that no longer answers is not in it.
         /// </summary>
         public IEnumerator CreateSsdpListener(int timeoutSeconds)
         {
             IsStartFinished = false;
+            lock (devicesLock)
+            {
+                Devices = new List<SsdpDevice>();
+            }
             UdpClient client = SendSearch();
             ssdpClient = client;
             Stopwatch stopwatch = Stopwatch.StartNew();

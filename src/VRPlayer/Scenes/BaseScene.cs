@@ -91,7 +91,7 @@ namespace VRPlayer.Scenes
 
             // Children are matched by exact name. For the single fields the last match wins, while
             // every arrow with a matching name is collected.
-            Transform[] ringTransforms = ringProgressUI.GetComponentsInChildren<Transform>();
+            Transform[] ringTransforms = ringProgressUI.GetComponentsInChildren<Transform>(true);
             foreach(Transform transform in ringTransforms) {
                 if(transform.name == "Next Page Arrow") {
                     ringNextPageArrow.Add(transform.gameObject);

@@ -11,14 +11,20 @@ namespace VRPlayer.Tests
 {
     internal static class LoopbackSettings
     {
+        /// <summary>The fixed loopback ports that the tests start the server stand-ins on.</summary>
+        internal const int ApiPort = 47311;
+        internal const int MetadataPort = 47312;
+        internal const int SsdpPort = 47313;
+        internal const int StreamingPort = 47314;
+
         /// <summary>Before anything reads them: every address the code names points at this machine.</summary>
         [ModuleInitializer]
         internal static void Apply()
         {
-            Environment.SetEnvironmentVariable("VRPLAYER_SERVER_ADDRESS", "http://127.0.0.1:9/");
-            Environment.SetEnvironmentVariable("VRPLAYER_METADATA_SERVER", "http://127.0.0.1:9");
-            Environment.SetEnvironmentVariable("VRPLAYER_SSDP_ADDRESS", "127.0.0.1:9");
-            Environment.SetEnvironmentVariable("VRPLAYER_SCAN_HOSTS", "127.0.0.1:9");
+            Environment.SetEnvironmentVariable("VRPLAYER_SERVER_ADDRESS", "http://127.0.0.1:" + ApiPort + "/");
+            Environment.SetEnvironmentVariable("VRPLAYER_METADATA_SERVER", "http://127.0.0.1:" + MetadataPort);
+            Environment.SetEnvironmentVariable("VRPLAYER_SSDP_ADDRESS", "127.0.0.1:" + SsdpPort);
+            Environment.SetEnvironmentVariable("VRPLAYER_SCAN_HOSTS", "127.0.0.1:" + StreamingPort);
         }
     }
 
