@@ -131,6 +131,8 @@ namespace VRPlayer.Tests
             Input.ReleaseButton("Cancel");
             MainMenuSceneBuilder.Run(0.5f);
             Assert.Equal(new[] { "Movies", "DCIM" }, menu.Titles());
+            Assert.True(menu.NavigationBar.local.activeSelf);
+            Assert.False(menu.Top.back.activeSelf);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -221,6 +223,31 @@ namespace VRPlayer.Tests
             server.PushLink("http://127.0.0.1/second.mp4");
             FramesUntil(() => menu.Dialog.gameObject.activeSelf);
             Assert.Equal("http://127.0.0.1/second.mp4", menu.Dialog.content.text);
+        }
+
+        [Fact]
+        public void WithTheServerDownTheFeaturedTabEndsItsLoadingWithNoPages()
+        {
+            MainMenuSceneBuilder menu = MainMenu();
+
+            menu.Gaze(menu.NavigationBar.sample.transform);
+            FramesUntil(() => !menu.NavigationBar.loadingArea.activeSelf);
+            Assert.Empty(menu.Titles());
+            Assert.Equal("0/0", menu.PageText);
+            Assert.False(menu.Cylinder.centerController.NextPage.activeSelf);
+        }
+
+        [Fact]
+        public void TheMainMenuOpensAgainOnTheLastTabChosen()
+        {
+            MainMenuSceneBuilder menu = MainMenu();
+            menu.Gaze(menu.NavigationBar.airplay.transform);
+            SceneManager.LoadScene(SceneType.MAIN_MENU);
+            MainMenuSceneBuilder.Run(0.1f);
+
+            menu = MainMenu();
+            Assert.True(menu.Cylinder.airplayList.gameObject.activeSelf);
+            Assert.True(menu.NavigationBar.airplayArea.activeSelf);
         }
 
         [Fact]

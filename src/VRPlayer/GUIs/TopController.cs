@@ -145,7 +145,7 @@ namespace VRPlayer.GUIs
 			VideoSourceWrapper.Instance.StartRefresh();
 		}
 
-		private void HandleBackClick()
+		public void HandleBackClick()
 		{
 			if (!VideoSourceWrapper.Instance.IsInFolder())
 			{

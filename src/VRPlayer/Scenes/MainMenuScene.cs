@@ -72,11 +72,10 @@ namespace VRPlayer.Scenes
         
         private void HandleCancel()
         {
-            // Inside a folder in folder style, back returns to the folder list. Otherwise back
-            // goes to the Android activity.
+            // Inside a folder in folder style, back returns to the folder list as the top bar's
+            // back button does. Otherwise back goes to the Android activity.
             if(VideoSourceWrapper.Instance.IsFolderStyle() && VideoSourceWrapper.Instance.GetCurrentFolder() != null) {
-                VideoSourceWrapper.Instance.SetCurrentFolder(null);
-                cylinderListController.ResetCurrentList();
+                cylinderListController.topController.HandleBackClick();
             } else {
                 using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
                     AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
