@@ -70,8 +70,11 @@ namespace Example
             return loaded == null || Engine.Exceptions.Count > 0 ? 1 : 0;
         }
 
-        /// <summary>The prefabs BaseScene loads for the Loading scene, kept like assets under an inactive holder.</summary>
-        private static void RegisterPrefabs()
+        /// <summary>
+        /// The prefabs BaseScene loads for the Loading scene, kept like assets under an inactive
+        /// holder across scene loads, so that each Instantiate gives an active copy.
+        /// </summary>
+        public static Transform RegisterPrefabs()
         {
             var holder = new GameObject("Prefabs");
             holder.SetActive(false);
@@ -93,9 +96,10 @@ namespace Example
                 Make(ring.transform, name, typeof(Image));
             }
             Resources.Register("Prefabs/Ring Progress", ring);
+            return holder.transform;
         }
 
-        private static GameObject Make(Transform parent, string name, params Type[] components)
+        public static GameObject Make(Transform parent, string name, params Type[] components)
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent, false);

@@ -403,8 +403,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     /// <summary>Deep copies of GameObject trees for Object.Instantiate.</summary>

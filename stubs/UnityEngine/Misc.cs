@@ -14,11 +14,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
@@ -161,8 +156,6 @@ namespace UnityEngine
         public static void PressButton(string buttonName) { pressed.Add(buttonName); }
         public static void ReleaseButton(string buttonName) { released.Add(buttonName); }
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-        public static void PressKey(KeyCode key) { PressButton(key.ToString()); }
-        public static void ReleaseKey(KeyCode key) { ReleaseButton(key.ToString()); }
 
         internal static void BeginFrame()
         {
@@ -221,8 +214,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
-
         /// <summary>The nearest enabled, active BoxCollider that the ray meets within the distance.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -244,11 +235,6 @@ namespace UnityEngine
                 }
             }
             return hitInfo.collider != null;
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
         }
 
         private static bool Intersect(Ray ray, BoxCollider box, out float distance, out Vector3 normal)
@@ -301,23 +287,17 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public int cullingMask { get; set; } = -1;
-        public static Camera main { get { return GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>(); } }
     }
 
     public class Material : Object
     {
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
 
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material();
-    }
-
-    public class MeshRenderer : Renderer
-    {
     }
 
     public class Texture : Object

@@ -82,16 +82,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            Destroy(obj);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -115,19 +105,6 @@ namespace UnityEngine
                 return (T)map[c];
             }
             throw new ArgumentException("Cannot instantiate " + original);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate<Object>(original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T clone = Instantiate(original);
-            GameObject go = clone as GameObject ?? (clone as Component).gameObject;
-            go.transform.SetParent(parent, false);
-            return clone;
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -192,11 +169,6 @@ namespace UnityEngine
                 }
                 return !destroyed;
             }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         public void SetActive(bool value)
@@ -323,27 +295,9 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T found = t.gameObject.GetComponent<T>();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
         public static GameObject FindWithTag(string tag)
         {
             return Engine.objects.FirstOrDefault(go => !go.destroyed && go.tag == tag && go.activeInHierarchy);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
 
         public static GameObject Find(string name)
@@ -364,11 +318,6 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            SendMessage(methodName, value);
-        }
-
         public void SendMessageUpwards(string methodName)
         {
             SendMessageUpwards(methodName, null);
@@ -382,24 +331,6 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            SendMessageUpwards(methodName, value);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            foreach (MonoBehaviour behaviour in GetComponentsInChildren<MonoBehaviour>())
-            {
-                Engine.Call(behaviour, methodName, value);
-            }
-        }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
     }
 
     public class Component : Object
@@ -415,11 +346,6 @@ namespace UnityEngine
             set { gameObjectValue.tag = value; }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return gameObjectValue.tag == tag;
-        }
-
         public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
@@ -427,7 +353,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObjectValue.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
         public void SendMessage(string methodName, object value = null) { gameObjectValue.SendMessage(methodName, value); }
         public void SendMessageUpwards(string methodName, object value = null) { gameObjectValue.SendMessageUpwards(methodName, value); }
     }
@@ -512,25 +437,6 @@ namespace UnityEngine
             invocations.Add(new Engine.Invocation { methodName = methodName, time = Time.time + time, repeatRate = repeatRate });
         }
 
-        public void CancelInvoke()
-        {
-            invocations.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            invocations.RemoveAll(i => i.methodName == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return invocations.Any(i => i.methodName == methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class YieldInstruction
@@ -559,50 +465,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public class CustomYieldInstruction : IEnumerator
-    {
-        public virtual bool keepWaiting { get { return false; } }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header)
-        {
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -631,16 +496,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute
-    {
-    }
-
     public class UnityException : Exception
     {
         public UnityException(string message) : base(message)
@@ -651,13 +506,6 @@ namespace UnityEngine
     public class MissingComponentException : Exception
     {
         public MissingComponentException(string message) : base(message)
-        {
-        }
-    }
-
-    public class MissingReferenceException : Exception
-    {
-        public MissingReferenceException(string message) : base(message)
         {
         }
     }

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentInternal;
@@ -29,13 +23,6 @@ namespace UnityEngine
         public Transform root
         {
             get { return parentInternal == null ? this : parentInternal.root; }
-        }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public IEnumerator GetEnumerator()
@@ -150,11 +137,6 @@ namespace UnityEngine
             position = position + TransformDirection(translation);
         }
 
-        public void LookAt(Vector3 worldPosition)
-        {
-            rotation = Quaternion.LookRotation(worldPosition - position);
-        }
-
         /// <summary>A direct child by name, active or not.</summary>
         public Transform Find(string name)
         {
@@ -172,32 +154,10 @@ namespace UnityEngine
         {
             return Find(name);
         }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.parentInternal)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (parentInternal != null)
-            {
-                parentInternal.children.Remove(this);
-                parentInternal.children.Add(this);
-            }
-        }
     }
 
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; }
-        public Vector2 anchoredPosition { get; set; }
     }
 }

@@ -12,35 +12,8 @@ using Xunit;
 namespace VRPlayer.Tests
 {
     /// <summary>The main menu's jobs on the scene as Unity holds it, the servers on LoopbackSettings' ports.</summary>
-    public class MainMenuTests : EngineTest
+    public class MainMenuTests : ServerTest
     {
-        private readonly string folder = Directory.CreateTempSubdirectory("vrplayer-").FullName;
-        private readonly List<HttpServer> servers = new List<HttpServer>();
-
-        public override void Dispose()
-        {
-            servers.ForEach(server => server.Stop());
-            Directory.Delete(folder, true);
-            base.Dispose();
-        }
-
-        private T Started<T>(T server) where T : HttpServer
-        {
-            server.Start();
-            servers.Add(server);
-            return server;
-        }
-
-        private StreamingServer StartStreamingServer(params string[] files)
-        {
-            foreach (string file in files)
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, file)));
-                File.WriteAllText(Path.Combine(folder, file), "video");
-            }
-            return Started(new StreamingServer(folder, LoopbackSettings.StreamingPort, "127.0.0.1:" + LoopbackSettings.SsdpPort));
-        }
-
         /// <summary>The main menu, a moment later the native side's answer with these videos.</summary>
         private static MainMenuSceneBuilder MainMenu(params string[] paths)
         {
@@ -99,7 +72,7 @@ namespace VRPlayer.Tests
         [Fact]
         public void TheFeaturedTabLoadsAndListsTheFeaturedVideos()
         {
-            Started(new ApiServer(Path.Combine(System.AppContext.BaseDirectory, "api-data"), LoopbackSettings.ApiPort));
+            StartApiServer(Path.Combine(System.AppContext.BaseDirectory, "api-data"));
             MainMenuSceneBuilder menu = MainMenu();
 
             menu.Gaze(menu.NavigationBar.sample.transform);
@@ -179,7 +152,9 @@ namespace VRPlayer.Tests
         [Fact]
         public void TheAirPlayTabFindsTheComputerListsItConnectsAndListsItsVideos()
         {
-            StreamingServer server = StartStreamingServer("Movies/a.mp4", "Movies/b.mp4");
+            WriteFile("Movies/a.mp4", "video");
+            WriteFile("Movies/b.mp4", "video");
+            StreamingServer server = StartStreamingServer();
             MainMenuSceneBuilder menu = MainMenu();
 
             menu.Gaze(menu.NavigationBar.airplay.transform);

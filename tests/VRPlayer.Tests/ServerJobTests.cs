@@ -20,13 +20,11 @@ namespace VRPlayer.Tests
     /// The network jobs of the data layer against the server stand-ins, on the loopback ports that
     /// LoopbackSettings points the program at; a server a test does not start is down.
     /// </summary>
-    public class ServerJobTests : EngineTest
+    public class ServerJobTests : ServerTest
     {
         private const string Featured = "http://127.0.0.1/featured/";
         private const string Subtitle = "1\n00:00:01,000 --> 00:00:02,000\nHello\n";
 
-        private readonly string folder = Directory.CreateTempSubdirectory("vrplayer-").FullName;
-        private readonly List<HttpServer> servers = new List<HttpServer>();
         private readonly Recorder listener = new Recorder();
 
         /// <summary>Writes down what the data services report, in order.</summary>
@@ -41,36 +39,6 @@ namespace VRPlayer.Tests
             public void OnStartSearch() { Calls.Add("searching"); }
             public void OnSearchCompleted() { Calls.Add("searched"); }
             public void OnStartLoad() { Calls.Add("loading"); }
-        }
-
-        public override void Dispose()
-        {
-            servers.ForEach(server => server.Stop());
-            Directory.Delete(folder, true);
-            base.Dispose();
-        }
-
-        private T Started<T>(T server) where T : HttpServer
-        {
-            server.Start();
-            servers.Add(server);
-            return server;
-        }
-
-        private StreamingServer StartStreamingServer()
-        {
-            return Started(new StreamingServer(folder, LoopbackSettings.StreamingPort, "127.0.0.1:" + LoopbackSettings.SsdpPort));
-        }
-
-        private ApiServer StartApiServer(string dataFolder)
-        {
-            return Started(new ApiServer(dataFolder, LoopbackSettings.ApiPort));
-        }
-
-        private void WriteFile(string path, string text)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, path)));
-            File.WriteAllText(Path.Combine(folder, path), text);
         }
 
         /// <summary>The manager on the AirPlay tab, its AirPlay service reporting to this test.</summary>
