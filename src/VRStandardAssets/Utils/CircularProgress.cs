@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -52,8 +51,7 @@ namespace VRStandardAssets.Utils
         private bool m_IsOver;                      // Between OnOver and OnOut.
         private Coroutine m_FillRoutine;
 
-        // Each ring transform's own scale, taken the first time it is placed.
-        private readonly Dictionary<Transform, Vector3> m_OriginalScales = new Dictionary<Transform, Vector3>();
+        private readonly GazePlacement m_Placement = new GazePlacement();
 
         public bool IsPageStatus { get; set; }      // The page hint ring is in use.
         public bool IsPreNextPage { get; set; }     // In page status: next page (true) or previous page (false).
@@ -156,9 +154,7 @@ namespace VRStandardAssets.Utils
                 return;
             }
 
-            m_Transform.position = m_Camera.position + m_Camera.forward * m_DefaultDistance;
-            m_Transform.localScale = OriginalScale() * m_DefaultDistance;
-            m_Transform.rotation = m_Camera.rotation;
+            m_Placement.Place(m_Transform, m_Camera, m_DefaultDistance);
         }
 
         // Something is hit: on the hit point, scaled with its distance.
@@ -169,17 +165,7 @@ namespace VRStandardAssets.Utils
                 return;
             }
 
-            m_Transform.position = hit.point;
-            m_Transform.localScale = OriginalScale() * hit.distance;
-
-            if (m_UseNormal)
-            {
-                m_Transform.rotation = Quaternion.LookRotation(-hit.normal);
-            }
-            else
-            {
-                m_Transform.rotation = m_Camera.rotation;
-            }
+            m_Placement.Place(m_Transform, m_Camera, hit, m_UseNormal);
         }
 
         /// <summary>
@@ -241,17 +227,6 @@ namespace VRStandardAssets.Utils
             {
                 m_Image.fillAmount = fillAmount;
             }
-        }
-
-        private Vector3 OriginalScale()
-        {
-            Vector3 scale;
-            if (!m_OriginalScales.TryGetValue(m_Transform, out scale))
-            {
-                scale = m_Transform.localScale;
-                m_OriginalScales[m_Transform] = scale;
-            }
-            return scale;
         }
     }
 

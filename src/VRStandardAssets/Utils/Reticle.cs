@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,9 +17,7 @@ namespace VRStandardAssets.Utils
         public Transform m_ReticleTransform;        // The transform that is moved.
         public Transform m_Camera;                  // The camera the gaze comes from.
 
-        // Each reticle transform's own scale, taken the first time it is placed. The reticle is
-        // scaled with its distance so it looks the same size at any distance.
-        private readonly Dictionary<Transform, Vector3> m_OriginalScales = new Dictionary<Transform, Vector3>();
+        private readonly GazePlacement m_Placement = new GazePlacement();
 
         /// <summary>
         /// True while the page hint ring is the reticle. The ring keeps the place it has under the
@@ -42,10 +39,7 @@ namespace VRStandardAssets.Utils
                 return;
             }
 
-            // At the default distance, facing the camera.
-            m_ReticleTransform.position = m_Camera.position + m_Camera.forward * m_DefaultDistance;
-            m_ReticleTransform.localScale = OriginalScale() * m_DefaultDistance;
-            m_ReticleTransform.rotation = m_Camera.rotation;
+            m_Placement.Place(m_ReticleTransform, m_Camera, m_DefaultDistance);
         }
 
         // Something is hit: on the hit point.
@@ -56,30 +50,7 @@ namespace VRStandardAssets.Utils
                 return;
             }
 
-            m_ReticleTransform.position = hit.point;
-            m_ReticleTransform.localScale = OriginalScale() * hit.distance;
-
-            // With m_UseNormal the reticle lies flat on the surface, its front to the viewer;
-            // otherwise it faces the camera.
-            if (m_UseNormal)
-            {
-                m_ReticleTransform.rotation = Quaternion.LookRotation(-hit.normal);
-            }
-            else
-            {
-                m_ReticleTransform.rotation = m_Camera.rotation;
-            }
-        }
-
-        private Vector3 OriginalScale()
-        {
-            Vector3 scale;
-            if (!m_OriginalScales.TryGetValue(m_ReticleTransform, out scale))
-            {
-                scale = m_ReticleTransform.localScale;
-                m_OriginalScales[m_ReticleTransform] = scale;
-            }
-            return scale;
+            m_Placement.Place(m_ReticleTransform, m_Camera, hit, m_UseNormal);
         }
     }
 }
