@@ -32,8 +32,8 @@ namespace Example
             var sceneObject = new GameObject("LoadingScene");
             sceneObject.SetActive(false);
             LoadingScene loading = sceneObject.AddComponent<LoadingScene>();
-            loading.moonplayerTitle = Make(sceneObject.transform, "Moonplayer Title");
-            loading.moonplayerChinaTitle = Make(sceneObject.transform, "Moonplayer China Title");
+            loading.moonplayerTitle = Make(sceneObject.transform, "Title");
+            loading.moonplayerChinaTitle = Make(sceneObject.transform, "China Title");
             GameObject receiver = new GameObject("PlatformMsgReceiver", typeof(PlatformMsgReceiver));
             sceneObject.SetActive(true);
             GameObject title = loading.moonplayerTitle.activeSelf ? loading.moonplayerTitle : loading.moonplayerChinaTitle;
@@ -42,7 +42,9 @@ namespace Example
             if (args.Length > 0)
             {
                 receiver.SendMessage("OnEnterFromNative", "{\"videoPath\":" + JsonConvert.ToString(args[0]) + "}");
-                Console.WriteLine("native enter message: intent video " + VideoSourceWrapper.Instance.IntentVideo.Path);
+                Console.WriteLine(VideoSourceWrapper.Instance.IntentVideo == null
+                    ? "native enter message: the path is rejected, no intent video"
+                    : "native enter message: intent video " + VideoSourceWrapper.Instance.IntentVideo.Path);
             }
 
             VRCameraFade fade = loading.UsedCameraFade;

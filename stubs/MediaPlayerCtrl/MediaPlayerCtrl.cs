@@ -1,8 +1,8 @@
 // Stand-in for the video plugin MediaPlayerCtrl (a decoder and renderer, not rebuilt): a state
 // machine NOT_READY -> READY (OnReady) -> PLAYING (OnVideoFirstFrameReady) -> END (OnEnd), whose
-// clock advances with Time.deltaTime while playing. It decodes nothing. duration, size and tracks
-// are public fields that the example or a test sets. It is compiled into the game's assembly, as
-// the plugin's script is in Unity, because it hands out the game's TrackItem.
+// clock advances with Time.deltaTime while playing. It decodes nothing. duration, size, tracks and
+// the info code are public fields that the example or a test sets. It is compiled into the game's
+// assembly, as the plugin's script is in Unity, because it hands out the game's TrackItem.
 using System.Collections.Generic;
 using UnityEngine;
 using VRPlayer.DataModels;
@@ -35,6 +35,8 @@ public class MediaPlayerCtrl : MonoBehaviour
     public int videoWidth = 1920;
     public int videoHeight = 1080;
     public List<TrackItem> tracks = new List<TrackItem>();
+    /// <summary>The player's info code: 701 a rebuffer starts, 702 it ends; 0 none.</summary>
+    public int videoInfo;
 
     /// <summary>What the game asked for, for the example and the tests.</summary>
     public string loadedPath;
@@ -171,10 +173,9 @@ public class MediaPlayerCtrl : MonoBehaviour
         return videoHeight;
     }
 
-    /// <summary>The buffered percentage: a local decoder has it all.</summary>
     public int GetVideoInfo()
     {
-        return state == MEDIAPLAYER_STATE.NOT_READY ? 0 : 100;
+        return videoInfo;
     }
 
     public Texture2D GetVideoTexture()

@@ -73,6 +73,18 @@ namespace UnityEngine
             SceneManagement.SceneManager.FinishLoad();
         }
 
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to the active behaviours.</summary>
+        public static void PauseApplication(bool paused)
+        {
+            foreach (MonoBehaviour b in LiveBehaviours())
+            {
+                if (b.awoken && b.enabledValue && b.gameObject.activeInHierarchy)
+                {
+                    Call(b, "OnApplicationPause", paused);
+                }
+            }
+        }
+
         /// <summary>Destroys every object and clears all engine state: a new game.</summary>
         public static void Reset()
         {
@@ -85,6 +97,7 @@ namespace UnityEngine
             pendingDestroy.Clear();
             coroutines.Clear();
             Exceptions.Clear();
+            WWW.CancelAll();
             Time.time = 0;
             Time.deltaTime = 0;
             PlayerPrefs.DeleteAll();

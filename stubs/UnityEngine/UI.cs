@@ -6,7 +6,10 @@ namespace UnityEngine
 {
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1;
+        private float alphaValue = 1;
+
+        /// <summary>Kept within 0..1, as Unity's.</summary>
+        public float alpha { get { return alphaValue; } set { alphaValue = Mathf.Clamp01(value); } }
     }
 
     public sealed class Canvas : Behaviour
@@ -49,7 +52,10 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1;
+        private float fillAmountValue = 1;
+
+        /// <summary>Kept within 0..1, as Unity's.</summary>
+        public float fillAmount { get { return fillAmountValue; } set { fillAmountValue = Mathf.Clamp01(value); } }
     }
 
     public class RawImage : MaskableGraphic

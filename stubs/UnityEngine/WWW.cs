@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -26,6 +27,7 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        private static CancellationTokenSource cancellation = new CancellationTokenSource();
         private readonly Task task;
         private byte[] data = new byte[0];
         private string errorText;
@@ -45,7 +47,15 @@ namespace UnityEngine
         private WWW(string url, byte[] postData, WWWForm form, Dictionary<string, string> headers)
         {
             this.url = url;
-            task = Task.Run(() => Fetch(url, postData, form, headers));
+            CancellationToken token = cancellation.Token;
+            task = Task.Run(() => Fetch(url, postData, form, headers, token));
+        }
+
+        /// <summary>A new game (Engine.Reset): the requests still under way are dropped and reach no later server.</summary>
+        internal static void CancelAll()
+        {
+            cancellation.Cancel();
+            cancellation = new CancellationTokenSource();
         }
 
         public string url { get; private set; }
@@ -54,10 +64,10 @@ namespace UnityEngine
         public byte[] bytes { get { return isDone ? data : new byte[0]; } }
         public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(data) : ""; } }
 
-        /// <summary>Nothing is decoded: a texture of the downloaded size's stand-in.</summary>
+        /// <summary>Nothing is decoded: a 2 x 2 stand-in texture, whatever was downloaded.</summary>
         public Texture2D texture { get { return new Texture2D(2, 2); } }
 
-        private async Task Fetch(string url, byte[] postData, WWWForm form, Dictionary<string, string> headers)
+        private async Task Fetch(string url, byte[] postData, WWWForm form, Dictionary<string, string> headers, CancellationToken token)
         {
             try
             {
@@ -86,9 +96,9 @@ namespace UnityEngine
                         }
                     }
                 }
-                using (HttpResponseMessage response = await client.SendAsync(request))
+                using (HttpResponseMessage response = await client.SendAsync(request, token))
                 {
-                    data = await response.Content.ReadAsByteArrayAsync();
+                    data = await response.Content.ReadAsByteArrayAsync(token);
                     if (!response.IsSuccessStatusCode)
                     {
                         errorText = (int)response.StatusCode + " " + response.ReasonPhrase;

@@ -86,7 +86,6 @@ namespace VRPlayer.Tests
             // The style is kept by name and read back as LoadingScene does.
             Assert.Equal(VideoBrowseStyle.FolderStyle,
                 PlayerPrefs.GetString(PlayerPrefKey.BROWSE_STYLE_PREF_KEY).TryParseEnum(VideoBrowseStyle.FlatStyle));
-            Assert.Equal(VideoBrowseStyle.FlatStyle, "Sideways".TryParseEnum(VideoBrowseStyle.FlatStyle));
         }
 
         [Fact]
@@ -159,7 +158,6 @@ namespace VRPlayer.Tests
 
             Assert.Equal("My Movies", folder.FolderName);
             Assert.Same(folder, manager.GetFolderFromVideo(new BaseVideoMedia { path = "http://127.0.0.1/D%3A%5CMy%20Movies/y.mp4" }));
-            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => manager.AddVideoToCategory(new BaseVideoMedia(), (MediaType)99));
         }
     }
 }

@@ -24,8 +24,8 @@ namespace VRPlayer.Tests
             var go = new GameObject("LoadingScene");
             go.SetActive(false);
             LoadingScene loading = go.AddComponent<LoadingScene>();
-            loading.moonplayerTitle = new GameObject("Moonplayer Title");
-            loading.moonplayerChinaTitle = new GameObject("Moonplayer China Title");
+            loading.moonplayerTitle = new GameObject("Title");
+            loading.moonplayerChinaTitle = new GameObject("China Title");
             new GameObject("PlatformMsgReceiver").AddComponent<PlatformMsgReceiver>();
             go.SetActive(true);
             return loading;
@@ -64,6 +64,21 @@ namespace VRPlayer.Tests
             Frames(180);
             Assert.Equal(1, clicks);
             Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void PausingAndResumingTheAppTurnsTheHeadBackToTheFront()
+        {
+            NoviceHelpScene scene = new GameObject("NoviceHelpScene").AddComponent<NoviceHelpScene>();
+            scene.gameObject.AddComponent<VRTrackingReset>();
+            Frames(1);
+            Transform head = scene.UsedCamera.transform;
+            head.localRotation = Quaternion.Euler(20, 70, 0);
+
+            Engine.PauseApplication(true);
+            Engine.PauseApplication(false);
+            Assert.Equal(0, head.localEulerAngles.y, 3);
+            Assert.Equal(20, head.localEulerAngles.x, 3);
         }
 
         [Theory]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Servers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -167,7 +168,7 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
-        public void APushedLinkShowsTheDialogAndOkPlaysIt()
+        public void APushedLinkShowsTheDialogAndOkPlaysTheLinkShown()
         {
             StreamingServer server = StartStreamingServer();
             MainMenuSceneBuilder menu = MainMenu();
@@ -177,9 +178,12 @@ namespace VRPlayer.Tests
             FramesUntil(() => menu.Dialog.gameObject.activeSelf);
             MainMenuSceneBuilder.Run(0.1f);
             Assert.Equal("http://127.0.0.1/pushed.mp4", menu.Dialog.content.text);
+            // A second link pushed while the dialog is open takes the first one's place.
+            server.PushLink("http://127.0.0.1/second.mp4");
+            FramesUntil(() => menu.Dialog.content.text == "http://127.0.0.1/second.mp4");
             menu.Gaze(menu.Dialog.GetComponentInChildren<DialogOkButton>());
             Assert.Equal(SceneType.VIDEO_PLAYER, SceneManager.GetActiveScene().name);
-            Assert.Equal("http://127.0.0.1/pushed.mp4", VideoSourceWrapper.Instance.GetCurrentVideoMedia().Path);
+            Assert.Equal("http://127.0.0.1/second.mp4", VideoSourceWrapper.Instance.GetCurrentVideoMedia().Path);
         }
 
         [Fact]
@@ -256,6 +260,21 @@ namespace VRPlayer.Tests
             menu.Gaze(menu.Top.back.transform);
             Assert.Equal(new[] { "Movies", "DCIM" }, menu.Titles());
             Assert.Equal("1/1", menu.PageText);
+        }
+
+        [Fact]
+        public void SearchPressedBetweenTwoSsdpRoundsListsAComputerThatOnlyTheHttpSearchFinds()
+        {
+            Started(new StreamingServer(folder, LoopbackSettings.StreamingPort, "127.0.0.1:0"));
+            MainMenuSceneBuilder menu = MainMenu();
+            menu.Gaze(menu.NavigationBar.airplay.transform);
+            var locator = (SsdpLocator)menu.AirPlayMenu.GetType().GetField("ssdpLocator", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu.AirPlayMenu);
+            FramesUntil(() => locator.IsStartFinished);
+            Frames(1);
+
+            menu.Gaze(menu.AirPlayPart<UnityEngine.UI.RawImage>("searchButton").transform);
+            GameObject devices = menu.AirPlayPart<GameObject>("deviceList");
+            FramesUntil(() => devices.GetComponentsInChildren<AirPlayComputerItem>().Length == 1, 12);
         }
 
         [Fact]

@@ -344,7 +344,7 @@ namespace VRPlayer.Tests
         {
             LocalVideoMedia chosen = Chosen();
             // As AirPlayDataService makes a pushed link.
-            VideoSourceManager.Instance.OutsideChainVideo = new LocalVideoMedia { Name = "http://127.0.0.1/pushed.mp4" };
+            VideoSourceManager.Instance.OutsideChainVideo = new BaseVideoMedia { Name = "http://127.0.0.1/pushed.mp4", Path = "http://127.0.0.1/pushed.mp4" };
             PlayerScene player = Playing();
             Assert.Equal("http://127.0.0.1/pushed.mp4", player.Decoder.loadedPath);
             player.Gaze(player.Add<VideoHomeButton>());
@@ -441,6 +441,25 @@ namespace VRPlayer.Tests
             Assert.False(player.Controller.lockButton.IsLockMode);
             Assert.True(player.Controller.IsControllerUIActive());
             Assert.Equal(0, video.LastWatched);
+        }
+
+        [Fact]
+        public void TheLoadingHintComesBackWhileThePlayerRebuffers()
+        {
+            Chosen();
+            var player = new PlayerScene();
+            CacheProgressController loading = player.Add<CacheProgressController>();
+            PlayerScene.Run(1);
+            Assert.False(loading.progressHint.gameObject.activeSelf);
+
+            player.Decoder.videoInfo = 701;
+            PlayerScene.Run(0.2f);
+            Assert.True(loading.progressHint.gameObject.activeSelf);
+            Assert.True(loading.loadingAnim.activeSelf);
+            player.Decoder.videoInfo = 702;
+            PlayerScene.Run(0.5f);
+            Assert.False(loading.progressHint.gameObject.activeSelf);
+            Assert.False(loading.loadingAnim.activeSelf);
         }
 
         [Fact]

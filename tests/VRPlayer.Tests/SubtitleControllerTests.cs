@@ -70,20 +70,23 @@ namespace VRPlayer.Tests
             WaitForTheLoadedToast();
         }
 
-        /// <summary>
-        /// Runs frames that take no game time, so the video stands still, until the toast says the
-        /// subtitle has loaded on its thread.
-        /// </summary>
+        /// <summary>Waits with the video standing still until the toast says the subtitle has loaded on its thread.</summary>
         private static void WaitForTheLoadedToast()
         {
+            StandStillUntil(() => ToastUtils.Instance.LastToast != null);
+            ToastUtils.Instance.LastToast = null;
+        }
+
+        /// <summary>Runs frames that take no game time, so the video stands still, until the condition holds.</summary>
+        private static void StandStillUntil(Func<bool> condition)
+        {
             DateTime end = DateTime.Now.AddSeconds(10);
-            while (ToastUtils.Instance.LastToast == null)
+            while (!condition())
             {
                 Assert.True(DateTime.Now < end, "timed out");
                 Engine.RunFrame(0);
                 Thread.Sleep(5);
             }
-            ToastUtils.Instance.LastToast = null;
         }
 
         private void PlayUntil(int position, string shown)
@@ -163,7 +166,7 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
-        public void AnAirPlayVideosSubtitleIsFetchedFromTheStreamingServer()
+        public void AnAirPlayVideosSubtitleIsFetchedFromTheStreamingServerAndAFailedOneShowsNothing()
         {
             File.WriteAllText(Path.Combine(folder, "movie.mp4"), "video");
             File.WriteAllText(Path.Combine(folder, "movie.srt"), Cues);
@@ -180,6 +183,13 @@ namespace VRPlayer.Tests
                 StartPlayer(null);
 
                 PlayUntil(1100, "One" + Environment.NewLine + "line two");
+
+                // A subtitle that answers 404 shows nothing; the one picked next loads.
+                manager.GetCurrentVideoMedia().CurrentSubtitle = "missing.srt";
+                StandStillUntil(() => Shown == "");
+                manager.GetCurrentVideoMedia().CurrentSubtitle = "movie.srt";
+                WaitForTheLoadedToast();
+                PlayUntil(3100, "Two");
             }
             finally
             {

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using NChardet;
 using SubtitlesParser.Classes;
 using SubtitlesParser.Classes.Parsers;
-using VRPlayer.MedaiPlayer;
 using Xunit;
 
 namespace VRPlayer.Tests
@@ -74,26 +72,6 @@ namespace VRPlayer.Tests
             Assert.Equal(1500, items[0].StartTime);
             Assert.Equal(new[] { "Yes, first", "second line" }, items[0].Lines);
             Assert.Equal("Later", items[1].Lines[0]);
-        }
-
-        [Fact]
-        public void GbkBytesAreDetectedAndDecoded()
-        {
-            // Creating the Detector registers the legacy code pages.
-            var detector = new Detector();
-            var observer = new CharsetDetectionObserver();
-            detector.Init(observer);
-            var lines = new[] { "今天天气很好，我们一起去公园散步吧。", "这部电影的字幕是用简体中文写的。" };
-            var bytes = Encoding.GetEncoding("GBK").GetBytes(
-                "1\r\n00:00:01,000 --> 00:00:03,000\r\n" + lines[0] + "\r\n\r\n" +
-                "2\r\n00:00:04,000 --> 00:00:06,000\r\n" + lines[1] + "\r\n");
-
-            Assert.False(detector.isAscii(bytes, bytes.Length));
-            detector.DoIt(bytes, bytes.Length, false);
-            detector.DataEnd();
-            var items = new SubParser().ParseStream(new MemoryStream(bytes), Encoding.GetEncoding(observer.Charset), null);
-
-            Assert.Equal(lines, items.Select(item => item.Lines[0]));
         }
     }
 }

@@ -43,7 +43,14 @@ namespace VRPlayer.GUIs
             title.text = i18n.Translation.GetLanguage("DIALOG_TITLE");
             cancel.text = i18n.Translation.GetLanguage("DIALOG_CANCEL");
             ok.text = i18n.Translation.GetLanguage("DIALOG_OK");
-            // With no pending link, the content text keeps whatever it was set to in the scene.
+            Update();
+        }
+
+        void Update()
+        {
+            // A link pushed while the dialog is open replaces the one shown, as it replaces the one
+            // OK plays. With no pending link, the content text keeps whatever it was set to in the
+            // scene.
             if (VideoSourceWrapper.Instance.OutsideChain != null)
             {
                 content.text = VideoSourceWrapper.Instance.OutsideChain.origin_url;

@@ -40,6 +40,7 @@ namespace VRPlayer.MedaiPlayer
         private CancellationTokenSource httpCancellation;
         private int hostCount;
         private int doneCount;
+        private int finishedCount;
 
         public SsdpLocator()
         {
@@ -65,14 +66,16 @@ namespace VRPlayer.MedaiPlayer
         /// <summary>
         /// Sends one M-SEARCH, then gathers the answers until timeoutSeconds of real time have
         /// passed. A network error ends the search early with the devices found so far. Devices
-        /// starts empty, so a server that no longer answers is not in it.
+        /// starts with only what the HTTP search added since the last search finished (not yet
+        /// taken by the menu), so a server that no longer answers is not in it.
         /// </summary>
         public IEnumerator CreateSsdpListener(int timeoutSeconds)
         {
             IsStartFinished = false;
             lock (devicesLock)
             {
-                Devices = new List<SsdpDevice>();
+                Devices = Devices.GetRange(finishedCount, Devices.Count - finishedCount);
+                finishedCount = 0;
             }
             UdpClient client = SendSearch();
             ssdpClient = client;
@@ -96,6 +99,7 @@ namespace VRPlayer.MedaiPlayer
             }
             if (ssdpClient == null)
             {
+                finishedCount = Devices.Count;
                 IsStartFinished = true;
             }
         }

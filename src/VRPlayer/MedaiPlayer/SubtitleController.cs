@@ -258,6 +258,11 @@ namespace VRPlayer.MedaiPlayer
 	    	m_CurrentSubtitleFile = (string)filePath;
 
 		    Stream st = HttpLoadFile(m_CurrentSubtitleFile);
+		    if (st == null)
+		    {
+			    m_LoadingSubtitle = false;
+			    return;
+		    }
 		    Stream mm = new MemoryStream();
             while ((len = st.Read(buf, 0, buf.Length)) != 0)
             {
@@ -329,7 +334,16 @@ namespace VRPlayer.MedaiPlayer
         public static Stream HttpLoadFile(string url)
         {
             var windowsRequest = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
-            var windowsResponse = windowsRequest != null ? windowsRequest.GetResponse() as System.Net.HttpWebResponse : null;
+            System.Net.HttpWebResponse windowsResponse;
+            try
+            {
+                windowsResponse = windowsRequest != null ? windowsRequest.GetResponse() as System.Net.HttpWebResponse : null;
+            }
+            catch (System.Net.WebException)
+            {
+                // An error answer (404...) or no server: no file, as a missing local one.
+                return null;
+            }
             if (windowsResponse != null)
             {
                 Stream windowsStream = windowsResponse.GetResponseStream();
