@@ -212,6 +212,29 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void AMissingCategoryIsReportedTheOthersLoadAndMissingVideosSetNothing()
+        {
+            foreach (string file in new[] { "video/categories.json", "video/videos/category-2.json" })
+            {
+                WriteFile(file, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "api-data", file)));
+            }
+            StartApiServer(folder);
+            VideoSourceManager manager = VideoSourceManager.Instance;
+            manager.SampleDataService.SetDataServiceListener(listener);
+
+            manager.SetCurrentCategory(MediaType.FEATURED_VIDEO);
+            FramesUntil(() => manager.CurrentVideoCount() == 2);
+            Assert.Equal(new[] { "loading", "load error 404 Not Found", "loaded" }, listener.Calls);
+            Assert.Equal(new[] { "Cities" }, manager.SampleDataService.GetFeaturedCategories().Select(c => c.name));
+
+            RunToEnd(manager.SampleDataService.RequestFeatureVideoDataById("101"));
+            RunToEnd(manager.NoviceHelpDataService.RequestNoviceVideo());
+            Assert.False(manager.IsIntentType());
+            Assert.Null(manager.NoviceHelpVideo);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AListServerThatIsDownAfterTheConnectGivesTheLoadError()
         {
             WriteFile("config.json", "{\"version\":6,\"listEndpoint\":\"http://127.0.0.1:" + LoopbackSettings.StreamingPort + "/list\"}");

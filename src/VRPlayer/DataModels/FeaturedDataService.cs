@@ -61,8 +61,8 @@ namespace VRPlayer.DataModels
 
 			yield return changgeAsyncLatao;
 
-			// Only the category request checks error. The per-category responses are parsed
-			// without that check.
+			// A failed category request reports the error and ends the load; a failed
+			// per-category request reports it and the load goes on with the next category.
 			if (string.IsNullOrEmpty(changgeAsyncLatao.error)) {
 
 				FeaturedCategories jsonObjectListFeaturedCategories = FeaturedCategories.CreateFromJSON (changgeAsyncLatao.text);
@@ -72,6 +72,12 @@ namespace VRPlayer.DataModels
 					asyncTaskUrl = new Uri (FEATURED_VIDEOS + categoty.id);
 					changgeAsyncLatao = new WWW (asyncTaskUrl.AbsoluteUri);
                     yield return changgeAsyncLatao;
+					if (!string.IsNullOrEmpty(changgeAsyncLatao.error)) {
+						if (listener != null) {
+							listener.OnLoadDataError(changgeAsyncLatao.error);
+						}
+						continue;
+					}
 					FeaturedVideos jsonObjectListFeaturedVideos = FeaturedVideos.CreateFromJSON(changgeAsyncLatao.text);
 
                     if (listener != null)
@@ -97,16 +103,18 @@ namespace VRPlayer.DataModels
 
         /// <summary>
         /// Coroutine; the fetched video is exposed through IntentVideo only after the request
-        /// completes.
+        /// completes. A failed request leaves IntentVideo unchanged.
         /// </summary>
         public IEnumerator RequestFeatureVideoDataById(string videoId) {
 			Uri asyncTaskUrl = new Uri (FEATURED_VIDEO + videoId + "/?lang=" + currentLanguage);
 			WWW www = new WWW(asyncTaskUrl.AbsoluteUri);
 
 			yield return www;
-			FeaturedVideoMedia video =  JsonUtility.FromJson<FeaturedVideoMedia>(www.text);
-			video.InitJsonConvertDefaultSource ();
-			videoSourceManager.IntentVideo = video;
+			if (string.IsNullOrEmpty(www.error)) {
+				FeaturedVideoMedia video =  JsonUtility.FromJson<FeaturedVideoMedia>(www.text);
+				video.InitJsonConvertDefaultSource ();
+				videoSourceManager.IntentVideo = video;
+			}
 		
 		}
 

@@ -35,8 +35,8 @@ namespace VRPlayer.DataModels
 			Uri noviceVideoUri = new Uri (NOVICE_HELP);
 			WWW www = new WWW(noviceVideoUri.AbsoluteUri);
 			yield return www;
-			// An empty response leaves NoviceHelpVideo unchanged.
-			if(!string.IsNullOrEmpty(www.text)){
+			// A failed or empty response leaves NoviceHelpVideo unchanged.
+			if(string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text)){
 				FeaturedVideoMedia video =  JsonUtility.FromJson<FeaturedVideoMedia>(www.text);
 				video.InitJsonConvertDefaultSource ();
 				videoSourceManager.NoviceHelpVideo = video;
