@@ -235,7 +235,7 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
-        public void AListServerThatIsDownAfterTheConnectGivesTheLoadError()
+        public void AListServerThatIsDownAfterTheConnectGivesTheLoadErrorAndARefreshStillEnds()
         {
             WriteFile("config.json", "{\"version\":6,\"listEndpoint\":\"http://127.0.0.1:" + LoopbackSettings.StreamingPort + "/list\"}");
             StartApiServer(folder);
@@ -246,6 +246,10 @@ namespace VRPlayer.Tests
             Assert.Equal("connected", listener.Calls[0]);
             Assert.StartsWith("load error ", listener.Calls[1]);
             Assert.Empty(manager.VideoCategoryDict()[MediaType.AIR_PLAY_VIDEO].VideoMediaList);
+
+            manager.StartRefresh();
+            FramesUntil(() => listener.Calls.Count == 4);
+            Assert.Equal(new[] { "searching", "searched" }, listener.Calls.Skip(2));
         }
 
         [Fact]

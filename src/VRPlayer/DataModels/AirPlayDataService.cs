@@ -150,7 +150,9 @@ namespace VRPlayer.DataModels
                 headers.Add("Version", "1");
                 UnityEngine.WWW www = new UnityEngine.WWW(this.ConnectedServer.listEndpoint, new byte[1], headers);
                 yield return www;
-                ParseLocalStreamingDataV6(www);
+                if (string.IsNullOrEmpty(www.error)) {
+                    ParseLocalStreamingDataV6(www);
+                }
 
                 if (listener != null) {
                     listener.OnSearchCompleted();
