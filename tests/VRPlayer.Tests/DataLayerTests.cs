@@ -135,6 +135,16 @@ namespace VRPlayer.Tests
             Assert.Equal(0, video.LastWatched);
         }
 
+        [Fact]
+        public void AVideoEqualsOnlyAVideoWithItsPath()
+        {
+            BaseVideoMedia video = new BaseVideoMedia { path = "/sdcard/Movies/a.mp4" };
+
+            Assert.True(video.Equals(new LocalVideoMedia { Name = "a.mp4", ParentPath = "/sdcard/Movies/" }));
+            Assert.False(video.Equals(null));
+            Assert.False(video.Equals("/sdcard/Movies/a.mp4"));
+        }
+
         [Theory]
         [InlineData("zh-CN", "玩命加载中...")]
         [InlineData("ja-JP", "必死に読み込み中...")]

@@ -365,7 +365,8 @@ namespace VRPlayer.DataModels
 		public override bool Equals(object o)
 		{
 			if (this == o) return true;
-			var videoMedia = (BaseVideoMedia) o;
+			var videoMedia = o as BaseVideoMedia;
+			if (videoMedia == null) return false;
 
 			if(Path != null ? !Path.Equals(videoMedia.Path) : videoMedia.Path != null)
 				return false;
