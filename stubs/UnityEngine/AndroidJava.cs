@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the Java bridge. There is no Java here: objects keep their class
-// name, GetStatic gives a stand-in object and Call<T> gives default(T).
+// name, GetStatic gives a stand-in object and Call<T> and CallStatic<T> give default(T).
 using System;
 
 namespace UnityEngine
@@ -18,6 +18,11 @@ namespace UnityEngine
         }
 
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        {
+            return default(ReturnType);
+        }
+
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
             return default(ReturnType);
         }

@@ -1,3 +1,5 @@
+#if UNITY_ANDROID && !UNITY_EDITOR
+
 using UnityEngine;
 
 namespace VRPlayer.Plugins
@@ -15,9 +17,9 @@ namespace VRPlayer.Plugins
             AndroidJavaClass dataServiceUtilPluginClass = new AndroidJavaClass("com.vallanor.moonplayer.dataservice.HashV1ResultUtil");
             if (dataServiceUtilPluginClass != null)
             {
-                // The task is read from a static field of the Java class and started immediately.
+                // The Java class makes a task for this path, which is started immediately.
                 // Callers then poll IsFinished.
-                m_javaHashResult = dataServiceUtilPluginClass.GetStatic<AndroidJavaObject>("AsyncHashV1ResultTask");
+                m_javaHashResult = dataServiceUtilPluginClass.CallStatic<AndroidJavaObject>("AsyncHashV1ResultTask", path);
                 m_javaHashResult.Call("start");
             }
         }
@@ -67,3 +69,5 @@ namespace VRPlayer.Plugins
     }
 
 }
+
+#endif
