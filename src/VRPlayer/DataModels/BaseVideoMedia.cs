@@ -157,8 +157,8 @@ namespace VRPlayer.DataModels
 				// Clamped to the range 0 to Duration. For example, with Duration 5000, a value of
 				// 7000 is stored as 5000 and -3 is stored as 0.
 				long val = Math.Max (0, (Math.Min (value, Duration)));
-				// Skips the PlayerPrefs write when the value is unchanged.
-				if (lastWatched != val) {
+				// Skips the PlayerPrefs write when the stored value is unchanged.
+				if (LastWatched != val) {
 					lastWatched = (int)val;
 					PersistLastWatched ();
 				}

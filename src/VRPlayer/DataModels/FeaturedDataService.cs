@@ -70,6 +70,7 @@ namespace VRPlayer.DataModels
 				foreach (FeaturedCategory categoty in jsonObjectListFeaturedCategories.results) {
 
 					asyncTaskUrl = new Uri (FEATURED_VIDEOS + categoty.id);
+					changgeAsyncLatao.Dispose();
 					changgeAsyncLatao = new WWW (asyncTaskUrl.AbsoluteUri);
                     yield return changgeAsyncLatao;
 					if (!string.IsNullOrEmpty(changgeAsyncLatao.error)) {
@@ -99,6 +100,7 @@ namespace VRPlayer.DataModels
             else if (listener != null) {
 				listener.OnLoadDataError(changgeAsyncLatao.error);
             }
+			changgeAsyncLatao.Dispose();
         }
 
         /// <summary>

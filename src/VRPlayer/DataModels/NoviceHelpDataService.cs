@@ -41,6 +41,7 @@ namespace VRPlayer.DataModels
 				video.InitJsonConvertDefaultSource ();
 				videoSourceManager.NoviceHelpVideo = video;
 			}
+			www.Dispose();
 		}
 	}
 }

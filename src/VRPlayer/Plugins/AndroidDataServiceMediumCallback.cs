@@ -53,6 +53,7 @@ namespace VRPlayer.Plugins {
 				// Each element is fetched by index through its own JNI call.
 				AndroidJavaObject videoMedia = videoMedias.Call<AndroidJavaObject>("get", new object[]{i});
 				getVideoMediaList.Add(this.transformToVideoMedia(videoMedia));
+				videoMedia.Dispose();
 			}
 
 			if(this.callBack != null) {
