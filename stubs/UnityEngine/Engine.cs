@@ -7,7 +7,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Text;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -19,12 +21,22 @@ namespace UnityEngine
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static int frameCount;
 
+        /// <summary>The thread that runs the frames, Unity's main thread.</summary>
+        private static Thread mainThread;
+
         /// <summary>Every exception that a message or coroutine threw, in order.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
         static Engine()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            // As under Unity: an exception that a thread of the game leaves unhandled is logged and
+            // ends that thread only, not the app.
+            ExceptionHandling.SetUnhandledExceptionHandler(exception =>
+            {
+                Debug.LogException(exception);
+                return true;
+            });
         }
 
         internal sealed class Invocation
@@ -38,6 +50,7 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             frameCount++;
+            mainThread = Thread.CurrentThread;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Input.BeginFrame();
@@ -160,6 +173,15 @@ namespace UnityEngine
             {
                 Log(e.InnerException);
                 return null;
+            }
+        }
+
+        /// <summary>As the engine's calls: off the main thread they throw.</summary>
+        internal static void MainThreadOnly(string member)
+        {
+            if (mainThread != null && Thread.CurrentThread != mainThread)
+            {
+                throw new UnityException(member + " can only be called from the main thread.");
             }
         }
 

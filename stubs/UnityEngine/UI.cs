@@ -65,6 +65,20 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        public string text { get; set; } = "";
+        private string textValue = "";
+
+        /// <summary>As Unity's: a new text marks the graphic for redraw, which the main thread alone may do.</summary>
+        public string text
+        {
+            get { return textValue; }
+            set
+            {
+                if (value != textValue)
+                {
+                    Engine.MainThreadOnly("set_text");
+                }
+                textValue = value;
+            }
+        }
     }
 }
