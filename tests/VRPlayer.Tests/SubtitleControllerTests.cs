@@ -135,6 +135,19 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void AnotherSubtitlePickedWhileACueShowsTakesOver()
+        {
+            LocalVideoMedia video = LocalVideo("movie.mp4", Encoding.UTF8.GetBytes(Cues));
+            File.WriteAllText(Path.Combine(folder, "other.srt"), Cues.Replace("One", "Uno"));
+            StartPlayer(video);
+            PlayUntil(1100, "One" + Environment.NewLine + "line two");
+
+            video.CurrentSubtitle = "other.srt";
+            WaitForTheLoadedToast();
+            Assert.Equal("Uno" + Environment.NewLine + "line two", Shown);
+        }
+
+        [Fact]
         public void AGbkSubtitleShowsItsChineseText()
         {
             string line = "今天天气很好，我们一起去公园散步吧。这部电影的字幕是用简体中文写的。";

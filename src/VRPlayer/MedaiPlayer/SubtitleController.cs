@@ -234,7 +234,8 @@ namespace VRPlayer.MedaiPlayer
 				return;
 			}
 
-			FixSubtitleIndex();
+			// FixSubtitleIndex sets the text, a UI object: the main thread's ShowSubtitle runs it.
+			needFixSubtitleIndex = true;
 			
 			m_LoadingSubtitle = false;
 		}
@@ -320,7 +321,8 @@ namespace VRPlayer.MedaiPlayer
 				return;
 			}
 			
-			FixSubtitleIndex();
+			// FixSubtitleIndex sets the text, a UI object: the main thread's ShowSubtitle runs it.
+			needFixSubtitleIndex = true;
 
 		    m_LoadingSubtitle = false;
         }
