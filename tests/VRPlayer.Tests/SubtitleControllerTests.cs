@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using PluginUtils;
@@ -203,6 +206,55 @@ namespace VRPlayer.Tests
                 manager.GetCurrentVideoMedia().CurrentSubtitle = "movie.srt";
                 WaitForTheLoadedToast();
                 PlayUntil(3100, "Two");
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void AnAirPlaySubtitleWhoseDownloadBreaksOffLeavesTheNextOneToLoad()
+        {
+            // Serves the cues, but "broken.srt" only half of them before the connection closes.
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (TcpClient client = server.AcceptTcpClient())
+                        {
+                            NetworkStream stream = client.GetStream();
+                            var request = new StreamReader(stream);
+                            bool broken = request.ReadLine().Contains("broken");
+                            while (request.ReadLine() != "")
+                            {
+                            }
+                            byte[] body = Encoding.UTF8.GetBytes(Cues);
+                            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                            stream.Write(head, 0, head.Length);
+                            stream.Write(body, 0, broken ? body.Length / 2 : body.Length);
+                        }
+                    }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                var config = new LocalStreamingServerConfig { version = 1, address = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/" };
+                AirPlayVideoMedia video = AirPlayVideoMedia.Create("1", "movie.mp4", "/movie.mp4", null, config, new List<string> { "movie.srt", "broken.srt" });
+                StartPlayer(video);
+
+                video.CurrentSubtitle = "broken.srt";
+                Engine.RunFrame(0);
+                video.CurrentSubtitle = "movie.srt";
+                WaitForTheLoadedToast();
+                PlayUntil(1100, "One" + Environment.NewLine + "line two");
             }
             finally
             {

@@ -265,18 +265,28 @@ namespace VRPlayer.MedaiPlayer
 			    return;
 		    }
 		    Stream mm = new MemoryStream();
-            while ((len = st.Read(buf, 0, buf.Length)) != 0)
+            try
             {
-                mm.Write(buf, 0, len);
-                if (isAscii)
-                    isAscii = det.isAscii(buf, len);
-                if (!isAscii)
+                while ((len = st.Read(buf, 0, buf.Length)) != 0)
                 {
-                    if (!done)
+                    mm.Write(buf, 0, len);
+                    if (isAscii)
+                        isAscii = det.isAscii(buf, len);
+                    if (!isAscii)
                     {
-                        done = det.DoIt(buf, len, false);
+                        if (!done)
+                        {
+                            done = det.DoIt(buf, len, false);
+                        }
                     }
                 }
+            }
+            catch
+            {
+                // The download broke off: no subtitle, as a failed request.
+                st.Dispose();
+                m_LoadingSubtitle = false;
+                return;
             }
 
             st.Close();
