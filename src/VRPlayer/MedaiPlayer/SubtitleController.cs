@@ -135,6 +135,9 @@ namespace VRPlayer.MedaiPlayer
                 if (fileName.Equals(m_CurrentSubtitleFile))
 		            return;
                 isLoadSuccess = false;
+                // Set before the thread starts, so the next Update starts no second load.
+                m_LoadingSubtitle = true;
+                m_CurrentSubtitleFile = fileName;
                 m_Thread = new Thread(LoadNetSubtitleImpl);
                 m_Thread.Start(fileName);
 		    }
@@ -219,7 +222,10 @@ namespace VRPlayer.MedaiPlayer
 		    {
 			    using (MemoryStream ms = new MemoryStream(ds))
 			    {
-				    m_SubTitleContent = parser.ParseStream(ms, enc, null);
+				    var content = parser.ParseStream(ms, enc, null);
+				    // Replaced meanwhile (ResetLoadingSubtitleState, a newer load): keeps out of the next video's subtitles.
+				    if (m_Thread == Thread.CurrentThread)
+					    m_SubTitleContent = content;
 			    }
 		    }
 		    catch
@@ -250,15 +256,12 @@ namespace VRPlayer.MedaiPlayer
 		    var len = 0;
 		    var done = false;
 		    var isAscii = true;
-            m_LoadingSubtitle = true;
 
 			//Reset cache
 			m_IndexSubtitle = 0;
 			m_SubTitleContent = null;
 
-	    	m_CurrentSubtitleFile = (string)filePath;
-
-		    Stream st = HttpLoadFile(m_CurrentSubtitleFile);
+		    Stream st = HttpLoadFile((string)filePath);
 		    if (st == null)
 		    {
 			    m_LoadingSubtitle = false;
@@ -316,7 +319,10 @@ namespace VRPlayer.MedaiPlayer
 		    {
                 using (Stream st2 = mm)
 			    {
-				    m_SubTitleContent = parser.ParseStream(st2, enc, null);
+				    var content = parser.ParseStream(st2, enc, null);
+				    // Replaced meanwhile (ResetLoadingSubtitleState, a newer load): keeps out of the next video's subtitles.
+				    if (m_Thread == Thread.CurrentThread)
+					    m_SubTitleContent = content;
 			    }
 		    }
 		    catch
