@@ -48,6 +48,11 @@ namespace VRPlayer.MedaiPlayer
                 if (videoType == "stereo_sbs" && (float)videoWidth / (float)videoHeight > 3)
                     newWidth *= 0.5f;
 
+                // An over-under frame taller than wide carries both eyes, so each eye is half as
+                // high. For example, 1920x2160 becomes 16:9.
+                if (videoType == "stereo_ou" && (float)videoWidth / (float)videoHeight < 1)
+                    newWidth *= 2f;
+
                 videoQuad.transform.localScale = new Vector3(newWidth, originalHeight, originalDepth);
             }
         }
