@@ -86,8 +86,10 @@ namespace VRPlayer.MedaiPlayer
             lastCameraRotationY = CameraRotationY;
             usedRepositionHintPanel = gvrRepositionHintPanel;
             
+            // OnEnable may have subscribed already; this keeps one subscription.
             if (videoPlayScene.UsedVRInput != null)
             {
+                videoPlayScene.UsedVRInput.OnClick -= this.Rotate;
                 videoPlayScene.UsedVRInput.OnClick += this.Rotate;
             }
         }
@@ -210,14 +212,19 @@ namespace VRPlayer.MedaiPlayer
             if (lockButton.IsLockMode)
                 return;
             
-            Vector3 v3Angle = new Vector3(0, 0, 0);
+            // The video keeps the angles it does not turn by.
+            Vector3 v3Angle = transform.eulerAngles;
 
             bool shouldRecenter = ShouldRecenter();
             bool shouldRotateY = ShouldRotateY();
             bool shouldRotateX = ShouldRotateX();
 
             if (shouldRecenter)
+            {
+                // The head turns back to yaw 0, and the video with it.
                 Recenter();
+                v3Angle.y = 0;
+            }
             if (shouldRotateY)
             {
                 // only rotate video for vr mode
