@@ -623,19 +623,20 @@ namespace VRPlayer.MedaiPlayer
         }
 
         /// <summary>
-        /// While a component is being disabled its enabled flag is already false, so the cleanup
-        /// below runs only when the GameObject is deactivated or destroyed.
+        /// The handlers are always removed, as OnEnable adds them again. While a component is being
+        /// disabled its enabled flag is already false, so the cleanup below runs only when the
+        /// GameObject is deactivated or destroyed.
         /// </summary>
         void OnDisable()
         {
+            if (videoPlayScene.UsedVRInput != null)
+            {
+                videoPlayScene.UsedVRInput.OnClick -= HandleClick;
+            }
+            mediaPlayCtrl.OnReady -= HandleMediaPlayerCtrlReady;
             if (this.enabled)
             {
                 UnLoadStop();
-                if (videoPlayScene.UsedVRInput != null)
-                {
-                    videoPlayScene.UsedVRInput.OnClick -= HandleClick;
-                }
-                mediaPlayCtrl.OnReady -= HandleMediaPlayerCtrlReady;
                 mediaPlayCtrl.OnVideoFirstFrameReady = null;
                 if (VideoSourceWrapper.Instance != null)
                 {
