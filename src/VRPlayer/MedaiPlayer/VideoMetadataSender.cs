@@ -181,6 +181,8 @@ namespace VRPlayer.MedaiPlayer
             WWW w = null;
             for (int i = 0; i < 2; i++)
             {
+                if (w != null)
+                    w.Dispose();
                 w = new WWW(MetadataUploadUrl, form);
                 yield return w;
 
@@ -199,6 +201,8 @@ namespace VRPlayer.MedaiPlayer
                     Fabric.Crashlytics.Crashlytics.RecordCustomException("UploadMetadataError", w == null ? "w is null" : w.error, String.Empty);
                 }
             }
+            if (w != null)
+                w.Dispose();
         }
 
         private class SendJob
