@@ -295,6 +295,59 @@ namespace VRPlayer.Tests
             PlayerScene.Tap();
             Assert.Equal(40, head.eulerAngles.y, 3);
             Assert.Equal(40, player.Container.transform.eulerAngles.y, 3);
+
+            // Looking up turns it up and keeps its heading; turning again keeps its pitch.
+            head.localRotation = Quaternion.Euler(20, 40, 0);
+            PlayerScene.Tap();
+            Assert.Equal(20, player.Container.transform.eulerAngles.x, 3);
+            Assert.Equal(40, player.Container.transform.eulerAngles.y, 3);
+            head.localRotation = Quaternion.Euler(20, 80, 0);
+            PlayerScene.Tap();
+            Assert.Equal(20, player.Container.transform.eulerAngles.x, 3);
+            Assert.Equal(80, player.Container.transform.eulerAngles.y, 3);
+        }
+
+        [Fact]
+        public void APartDisabledAndEnabledAgainTakesEachTapOnce()
+        {
+            Chosen().SetProjection(VideoProjectionType._360);
+            PlayerScene player = Playing();
+            player.Container.enabled = false;
+            player.Scene.UsedCamera.transform.localRotation = Quaternion.Euler(0, 40, 0);
+            PlayerScene.Tap();
+            Assert.Equal(0, player.Container.transform.eulerAngles.y, 3);
+            player.Container.enabled = true;
+
+            // In lock mode the first tap only hides the controls.
+            player.Controller.enabled = false;
+            player.Controller.enabled = true;
+            player.Gaze(player.Controller.lockButton);
+            PlayerScene.Tap();
+            Assert.True(player.Controller.lockButton.IsLockMode);
+        }
+
+        [Fact]
+        public void AnOverUnderFrameGivesTheScreenTheShapeOfOneEye()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            var screen = new GameObject("Screen");
+            screen.transform.localScale = new Vector3(1, 2, 1);
+            var holder = new GameObject("Size");
+            holder.SetActive(false);
+            VideoSizeReset size = holder.AddComponent<VideoSizeReset>();
+            size.videoController = player.Controller;
+            size.videoQuad = screen;
+            size.videoType = "stereo_ou";
+            holder.SetActive(true);
+
+            // Two 16:9 eyes stacked, then a frame that squeezes each eye to half its height.
+            foreach (int height in new[] { 2160, 1080 })
+            {
+                player.Decoder.videoHeight = height;
+                PlayerScene.Run(0.1f);
+                Assert.Equal(2 * 16 / 9f, screen.transform.localScale.x, 3);
+            }
         }
 
         [Fact]
