@@ -67,6 +67,53 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void APlainColliderInViewTakesNoFocus()
+        {
+            NoviceHelpScene scene = new GameObject("NoviceHelpScene").AddComponent<NoviceHelpScene>();
+            new GameObject("Wall", typeof(BoxCollider)).transform.position = new Vector3(0, 0, 5);
+
+            Frames(30);
+            Assert.Empty(Engine.Exceptions);
+            Assert.False(scene.UsedCamera.GetComponent<Reticle>().m_Image.enabled);
+            Assert.False(scene.UsedCircularProgress.m_Image.enabled);
+        }
+
+        [Fact]
+        public void ATapClicksTheGazedButtonAfterTheGazeIsTurnedOffAndOnAgain()
+        {
+            NoviceHelpScene scene = new GameObject("NoviceHelpScene").AddComponent<NoviceHelpScene>();
+            int clicks = 0;
+            Button().OnClick += () => clicks++;
+            Frames(30);
+            scene.UsedVREyeRaycaster.enabled = false;
+            scene.UsedVREyeRaycaster.enabled = true;
+
+            Input.PressButton("Fire1");
+            Frames(1);
+            Input.ReleaseButton("Fire1");
+            Frames(1);
+            Assert.Equal(1, clicks);
+        }
+
+        [Fact]
+        public void HoldingCancelRaisesOneLongCancelAndNoCancel()
+        {
+            VRInput input = new GameObject("Input").AddComponent<VRInput>();
+            var events = new List<string>();
+            input.OnCancel += () => events.Add("cancel");
+            input.OnLongCancel += () => events.Add("long");
+
+            foreach (int frames in new[] { 6, 60, 6 })
+            {
+                Input.PressButton("Cancel");
+                Frames(frames);
+                Input.ReleaseButton("Cancel");
+                Frames(1);
+            }
+            Assert.Equal(new[] { "cancel", "long", "cancel" }, events);
+        }
+
+        [Fact]
         public void PausingAndResumingTheAppTurnsTheHeadBackToTheFront()
         {
             NoviceHelpScene scene = new GameObject("NoviceHelpScene").AddComponent<NoviceHelpScene>();

@@ -35,6 +35,7 @@ namespace VRStandardAssets.Utils
         private VRInteractiveItem m_LastInteractible;                   // The last interactive item
         private Vector3 m_CurrentInteractibleLocation;                  // The location of the VRInteractibleItem
         private bool m_CircularProgressRunning;
+        private bool m_Started;                                         // Start has run and attached the input listeners.
         public GameObject m_DebugCube;
 
         /// <summary>
@@ -74,6 +75,7 @@ namespace VRStandardAssets.Utils
             m_VrInput.OnDoubleClick += HandleDoubleClick;
             m_VrInput.OnUp += HandleUp;
             m_VrInput.OnDown += HandleDown;
+            m_Started = true;
             StartCoroutine(EnableDelay());
         }
 
@@ -83,9 +85,17 @@ namespace VRStandardAssets.Utils
             
         }
 
+        // The scene sets m_VrInput after the first OnEnable, so Start attaches the input listeners
+        // the first time; here they are attached again after OnDisable.
         private void OnEnable()
         {
-
+            if (m_Started)
+            {
+                m_VrInput.OnClick += HandleClick;
+                m_VrInput.OnDoubleClick += HandleDoubleClick;
+                m_VrInput.OnUp += HandleUp;
+                m_VrInput.OnDown += HandleDown;
+            }
         }
 
 
@@ -216,7 +226,7 @@ namespace VRStandardAssets.Utils
                 if (m_Reticle)
                 {
                     m_Reticle.SetPosition(hit);
-                    if(interactible.tag == "IgnoreGazeFocus" || interactible.DisableShowReticle())
+                    if(interactible == null || interactible.tag == "IgnoreGazeFocus" || interactible.DisableShowReticle())
                     {
                         m_Reticle.SetFocusOn(false);
                     }
@@ -229,7 +239,7 @@ namespace VRStandardAssets.Utils
                 if(m_CircularProgress)
                 {
                     m_CircularProgress.SetPosition(hit);
-                    if (interactible.tag == "IgnoreGazeFocus" || interactible.DisableShowReticle())
+                    if (interactible == null || interactible.tag == "IgnoreGazeFocus" || interactible.DisableShowReticle())
                     {
                         m_CircularProgress.SetFocusOn(false);
                     }

@@ -32,6 +32,7 @@ namespace VRStandardAssets.Utils
         private float m_LastMouseUpTime; // To allow double clicks
 
         private float m_LastCancelDownTime;
+        private bool m_LongCancelRaised;    // OnLongCancel was raised during the current hold.
 
         private float m_LastHorizontalValue;
         private float m_LastVerticalValue;
@@ -224,18 +225,20 @@ namespace VRStandardAssets.Utils
             if (CancelButtonDown)
             {
                 m_LastCancelDownTime = Time.time;
+                m_LongCancelRaised = false;
             }
-            // Fires on every frame the button stays held past m_LongPressCancelTime, not once.
-            if (CancelButtonState && Time.time - m_LastCancelDownTime >= m_LongPressCancelTime)
+            // Fires once per hold, when the button has stayed held for m_LongPressCancelTime.
+            if (CancelButtonState && !m_LongCancelRaised && Time.time - m_LastCancelDownTime >= m_LongPressCancelTime)
             {
+                m_LongCancelRaised = true;
                 if (OnLongCancel != null)
                 {
                     OnLongCancel();
                 }
             }
 
-            // Fires on release even if OnLongCancel already fired during the hold.
-            if (CancelButtonUp)
+            // Fires on release unless OnLongCancel fired during the hold.
+            if (CancelButtonUp && !m_LongCancelRaised)
             {
                 if (OnCancel != null)
                 {
