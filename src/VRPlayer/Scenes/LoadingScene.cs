@@ -48,6 +48,7 @@ namespace VRPlayer.Scenes
 
 
             Dictionary<string, string> dict = new Dictionary<string, string>();
+            dict.Add("language", Application.systemLanguage.ToString());
             PluginUtils.Umeng.Event("unity_multi_language", dict);
         }
 

@@ -92,17 +92,15 @@ namespace VRPlayer.Scenes
         }
 
         /// <summary>
-        /// Each cancel adds another completion handler, so repeated presses during the fade can
-        /// load the main menu more than once.
+        /// The completion handler is removed before it is added, so repeated presses during the
+        /// fade load the main menu once.
         /// </summary>
         private void HandleCancel()
         {
             //视频播放场景中加入，点击返回键退到主菜单
-            this.UsedCameraFade.OnFadeComplete += () =>
-            {
-                // The menu loads only after the one-second fade has finished.
-                SceneUtils.LoadMainMenu();
-            };
+            // The menu loads only after the one-second fade has finished.
+            this.UsedCameraFade.OnFadeComplete -= SceneUtils.LoadMainMenu;
+            this.UsedCameraFade.OnFadeComplete += SceneUtils.LoadMainMenu;
 
             this.UsedCameraFade.FadeOut(CAMERA_FADE_DURATION, false);
         }
