@@ -162,10 +162,10 @@ public class ExtendRightButtonGroup : MonoBehaviour {
             mLocaiton.y -= VERTICAL_SIZE;
             fhdTransform = true;
         }
-        // The 4K slot is last, so the position is not advanced.
         if (button4k.IsActive () && !_4kTransform) {
             button4k.gameObject.transform.SetParent (this.gameObject.transform, false);
             button4k.gameObject.transform.localPosition = mLocaiton;
+            mLocaiton.y -= VERTICAL_SIZE;
             _4kTransform = true;
         }
     }

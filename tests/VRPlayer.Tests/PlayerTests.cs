@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using PluginUtils;
 using Servers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using VRPlayer.Constants;
 using VRPlayer.DataModels;
 using VRPlayer.GUIs;
@@ -224,24 +226,70 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void ADefinitionFirstOfferedByALaterVideoTakesTheNextSlot()
+        {
+            var first = new FeaturedVideoMedia { title = "4K", duration = 60, sources = new List<Source> {
+                new Source { url = "http://127.0.0.1/4k.mp4", quality = VideoDefinitionType._4K, width = 3840, height = 2160 } } };
+            var later = new FeaturedVideoMedia { title = "LD and 4K", duration = 60, sources = new List<Source> {
+                new Source { url = "http://127.0.0.1/ld.mp4", quality = VideoDefinitionType.LD, width = 480, height = 270 },
+                new Source { url = "http://127.0.0.1/4k.mp4", quality = VideoDefinitionType._4K, width = 3840, height = 2160 } } };
+            first.InitJsonConvertDefaultSource();
+            later.InitJsonConvertDefaultSource();
+            VideoSourceManager.Instance.IntentVideo = first;
+            PlayerScene player = Playing();
+            // The column's labels, each its own object as in the scene.
+            ExtendRightButtonGroup column = player.Add<ExtendRightButtonGroup>();
+            foreach (FieldInfo field in typeof(ExtendRightButtonGroup).GetFields().Where(field => field.FieldType == typeof(Text)))
+            {
+                field.SetValue(column, new GameObject(field.Name).AddComponent<Text>());
+            }
+
+            column.ActiveDefinition();
+            player.Controller.CurrentVideo = later;
+            column.ActiveDefinition();
+
+            Assert.True(column.buttonLD.IsActive() && column.button4k.IsActive());
+            Assert.Equal(0.1f, column.button4k.transform.localPosition.y, 3);
+            Assert.Equal(0.05f, column.buttonLD.transform.localPosition.y, 3);
+        }
+
+        [Fact]
         public void AnAudioTrackIsPickedFromTheTrackList()
         {
             Chosen();
             PlayerScene player = Playing();
-            player.Decoder.tracks.Add(new TrackItem(0, "English"));
-            player.Decoder.tracks.Add(new TrackItem(1, "Japanese"));
+            string[] names = { "English", "Japanese", "French", "German", "Korean", "Spanish", "Italian" };
+            for (int index = 0; index < names.Length; index++)
+            {
+                player.Decoder.tracks.Add(new TrackItem(index, names[index]));
+            }
             TrackButton button = player.Add<TrackButton>();
             PlayerScene.Run(0.2f);
 
             player.Gaze(button);
+            PlayerScene.Run(1);
             ExtendCanvas list = button.trackController.extendPanelUI.extendCanvas;
+            // Seven rows, of which the list's window shows the first five.
+            Assert.Equal(names.Length, list.GetComponentsInChildren<ExtendListItem>(true).Length);
             ExtendListItem[] rows = list.GetComponentsInChildren<ExtendListItem>();
-            Assert.Equal(new[] { "English", "Japanese" }, rows.Select(row => row.Name));
+            Assert.Equal(names.Take(5), rows.Select(row => row.Name));
             player.Gaze(rows[1]);
 
             Assert.Equal(1, player.Decoder.getAudioSelectedTrack());
             Assert.Equal("Japanese", player.Controller.CurrentVideo.CurrentAudioTrack);
             Assert.Equal(Translation.GetLanguage("AUDIO_TRACK_LOAD_SUCCESS"), ToastUtils.Instance.LastToast);
+        }
+
+        [Fact]
+        public void ASingleAudioTrackDimsTheTrackButton()
+        {
+            Chosen();
+            PlayerScene player = Playing();
+            player.Decoder.tracks.Add(new TrackItem(0, "English"));
+            TrackButton button = player.Add<TrackButton>();
+            PlayerScene.Run(0.2f);
+
+            Assert.Equal(0.5f, button.GetComponent<CanvasGroup>().alpha);
         }
 
         [Fact]
@@ -460,6 +508,20 @@ namespace VRPlayer.Tests
             PlayerScene.Run(0.5f);
             Assert.False(loading.progressHint.gameObject.activeSelf);
             Assert.False(loading.loadingAnim.activeSelf);
+
+            // A rebuffer that ends soon after the count stalls at 99 gives no load-failed toast.
+            ToastUtils.Instance.LastToast = null;
+            player.Decoder.videoInfo = 701;
+            for (int frame = 0; frame < 500 && !loading.progressHint.text.EndsWith(" 99%"); frame++)
+            {
+                PlayerScene.Run(0.1f);
+            }
+            PlayerScene.Run(1);
+            Assert.EndsWith(" 99%", loading.progressHint.text);
+            player.Decoder.videoInfo = 702;
+            PlayerScene.Run(4);
+            Assert.Null(ToastUtils.Instance.LastToast);
+            Assert.False(loading.progressHint.gameObject.activeSelf);
         }
 
         [Fact]

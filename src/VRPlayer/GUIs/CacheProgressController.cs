@@ -100,6 +100,9 @@ namespace VRPlayer.GUIs
 		private void CompletedLoaded()
 		{
 			StopCoroutine("UpdatePercent");
+			// Loading completed, so a pending load-failed toast is dropped and the stall check re-armed.
+			StopCoroutine("ShowToast");
+			isLoadFailed = false;
 			// Shows 100% briefly, then resets to 0 so the next StartLoading counts up from scratch
 			// and the stall check at 99 is re-armed.
 			loadingPercent = 100;

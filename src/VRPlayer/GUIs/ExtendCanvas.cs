@@ -312,7 +312,8 @@ namespace VRPlayer.GUIs
 			listItem.SetTrackIndex(trackIndex);
 			listItem.gameObject.transform.SetParent(gameObject.transform, false);
 			listItem.gameObject.transform.localPosition = ComputeItemPosition(computeItemPositionIndex);
-			listItem.gameObject.SetActive(true);
+			// Shown only inside the window already applied; Update toggles it when the window moves.
+			listItem.gameObject.SetActive(m_OldLowerIndex <= computeItemPositionIndex && computeItemPositionIndex <= m_OldUpperIndex);
 			itemList.Add(listItem);
 		}
 

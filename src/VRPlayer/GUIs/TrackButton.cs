@@ -15,7 +15,7 @@ namespace VRPlayer.GUIs {
         public VRPlayer.MedaiPlayer.TrackController trackController;
         private const float SOLID_ALPHA = 1f;
         private const float TRANSPARANT_ALPHA = 0.5f;
-        private bool oldEnableState = false;
+        private bool? oldEnableState = null;
 
         private CanvasGroup canvasGroup;
         private VRVideoGUIInteractiveItem vrInteractiveItem;
@@ -47,7 +47,8 @@ namespace VRPlayer.GUIs {
         }
 
         /// <summary>
-        /// Acts only on a change of TrackEnable, so HandleClick is never subscribed twice.
+        /// Acts on the first render and then only on a change of TrackEnable, so HandleClick is never
+        /// subscribed twice.
         /// </summary>
         private void RenderUI() {
             if (canvasGroup == null || oldEnableState == TrackEnable)
