@@ -194,6 +194,7 @@ namespace VRPlayer.GUIs
                     StartCoroutine(VideoSourceWrapper.Instance.SampleDataService.RequestFeatureVideoDataById(videoId));
                     scene.UsedCameraFade.OnFadeComplete += VRPlayer.Utils.SceneUtils.LoadVideoPlayer;
                     scene.UsedCameraFade.FadeOut(CAMERA_FADE_DURATION, false);
+                    return;
                 }
 
                 string videoPath = jo.Call<string>("getIntentVideoPath");
@@ -201,6 +202,11 @@ namespace VRPlayer.GUIs
                 {
                     scene.UsedCameraFade.OnFadeComplete += VRPlayer.Utils.SceneUtils.LoadVideoPlayer;
                     scene.UsedCameraFade.FadeOut(CAMERA_FADE_DURATION, false);
+                }
+                else
+                {
+                    // No video to open after all: on to the Loading scene, as without one.
+                    VRPlayer.Utils.SceneUtils.LoadLoading();
                 }
             }
             else
