@@ -62,11 +62,11 @@ namespace VRPlayer.GUIs {
             // and identity after the move.
             triggerRectTransform.SetParent (this.gvrMainCameraRectTransform);
             triggerRectTransform.transform.position = new Vector3 (0, 0, 0);
-            triggerRectTransform.transform.rotation = new Quaternion ();
+            triggerRectTransform.transform.rotation = Quaternion.identity;
             
             videoControllerRectTransform.SetParent (this.gvrMainCameraRectTransform);
             videoControllerRectTransform.transform.position = new Vector3 (0, 0, 0);
-            videoControllerRectTransform.transform.rotation = new Quaternion ();
+            videoControllerRectTransform.transform.rotation = Quaternion.identity;
             
             // Hides the controller UI once the controls are fixed to the view.
             this.videoController.DeactivateControllerUI(true);

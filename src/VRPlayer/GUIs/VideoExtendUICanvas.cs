@@ -166,6 +166,9 @@ namespace VRPlayer.GUIs
 			if (extendBottomUIPanel.gameObject.activeSelf) {
 				extendBottomUIPanel.gameObject.SetActive (false);
 			}
+			if (extendRightUIPanel.gameObject.activeSelf) {
+				extendRightUIPanel.gameObject.SetActive (false);
+			}
 
 			RectTransform backgroundUIRT = backgroundUICanvas.GetComponent<RectTransform> ();
 			backgroundUIRT.localPosition = new Vector3 (CONTROLLER_UI_ORIGIN_POSITION_X, CONTROLLER_UI_ORIGIN_POSITION_Y, backgroundUIRT.localPosition.z);
@@ -175,6 +178,9 @@ namespace VRPlayer.GUIs
 			clampFinish = true;
 			renderExtRightActivate = false;
 			renderExtBottomActivate = false;
+			extendControllerUIFinish = false;
+			extendingBottomRenderPanel = false;
+			extendingRightRenderPanel = false;
 		}
 
 		private void OnEnable ()

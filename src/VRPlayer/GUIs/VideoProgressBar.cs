@@ -57,8 +57,8 @@ namespace VRPlayer.GUIs
 
 		private void RenderUI ()
 		{
-			// A zero duration gives NaN or infinity here; the clamp only caps values above 1.
-			float progress = (float)props.SeekPosition / (float)props.VideoDuration;	
+			// A zero duration (still preparing) shows no progress; the clamp caps values above 1.
+			float progress = props.VideoDuration > 0 ? (float)props.SeekPosition / (float)props.VideoDuration : 0;
 
 			if (progress > 1)
 				progress = 1;
