@@ -71,6 +71,29 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void APageTurnedToWhileItsPreviewFadesOutShowsAllItsCards()
+        {
+            MainMenuSceneBuilder menu = MainMenu(Movies(0, 30).Select(name => "/sdcard/Movies/" + name).ToArray());
+            Transform camera = menu.Scene.UsedCamera.transform;
+            Transform next = menu.Cylinder.centerController.NextPage.transform;
+            next.gameObject.AddComponent<BoxCollider>();
+            Vector3 place = next.position;
+
+            // A look at the next page button previews page 2, a glance away starts its fade out,
+            // and looking back at the button until it clicks turns to page 2.
+            next.position = camera.position + camera.forward * 2;
+            Frames(30);
+            next.position = place;
+            Frames(5);
+            next.position = camera.position + camera.forward * 2;
+            MainMenuSceneBuilder.Run(4);
+            next.position = place;
+            MainMenuSceneBuilder.Run(1.5f);
+            Assert.Equal("2/3", menu.PageText);
+            Assert.Equal(Movies(12, 12), menu.Titles());
+        }
+
+        [Fact]
         public void TheFeaturedTabLoadsAndListsTheFeaturedVideos()
         {
             StartApiServer(Path.Combine(System.AppContext.BaseDirectory, "api-data"));

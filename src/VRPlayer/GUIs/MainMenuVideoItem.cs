@@ -85,6 +85,11 @@ namespace VRPlayer.GUIs
 				Sprite tempSprite = Sprite.Create (videoMedia.Thumbnail, new Rect (0, 0, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2 (0, 0));
 				background.sprite = tempSprite;
 			}
+			else
+			{
+				// A tile given another video drops the last one's thumbnail until its own loads.
+				background.sprite = null;
+			}
 			this.nameTitle.text = StringUtils.GetTitleAbbreviateForTwoLines (Uri.UnescapeDataString(video.Name), VIDEO_TITLE_MAX_LENGTH_IN_ONE_LINE, VIDEO_TITLE_MAX_LENGTH_IN_TWO_LINE).Trim ();
 			// Duration is in milliseconds; integer division drops the remainder, e.g. 125900 ms
 			// becomes 125 s.
@@ -92,11 +97,14 @@ namespace VRPlayer.GUIs
 		}
 		
 		/// <summary>
-		/// Clearing www makes the LoadImage wait loop exit without storing a texture, so a late
-		/// download cannot overwrite a recycled tile.
+		/// Disposing and clearing www makes the LoadImage wait loop exit without storing a texture,
+		/// so a late download cannot overwrite a recycled tile.
 		/// </summary>
 		public void StopUpdateThumbnail()
 		{
+			if (www != null) {
+				www.Dispose ();
+			}
 			www = null;
 		}
 
@@ -128,6 +136,7 @@ namespace VRPlayer.GUIs
 			if (string.IsNullOrEmpty (www.error)) {
 				this.videoMedia.Thumbnail = www.texture;
 			}
+			www.Dispose ();
 		}
 
         void OnEnable()
@@ -218,7 +227,7 @@ namespace VRPlayer.GUIs
         }
         protected override void OnItemDisable()
         {
-            www = null;
+            StopUpdateThumbnail();
             // Resets a popped-up tile so it reappears at its resting place.
             transform.localPosition = sourcePosition;
 			

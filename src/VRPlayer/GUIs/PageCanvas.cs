@@ -130,6 +130,8 @@ namespace VRPlayer.GUIs
 		
 		public void ShowAllItems()
 		{
+			// The items a HideAllItems still waits on stay shown.
+			StopAllCoroutines();
 			foreach (MainMenuBaseItem menuItem in mainMenuItems)
 			{
 				menuItem.gameObject.SetActive(true);
