@@ -301,6 +301,26 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void TheAirPlayTabHidesTheLocalLoadingAndSaysWhenAConnectionFails()
+        {
+            StreamingServer server = StartStreamingServer();
+            var menu = new MainMenuSceneBuilder();
+            MainMenuSceneBuilder.Run(0.2f);
+            Assert.True(menu.NavigationBar.loadingArea.activeSelf);
+            menu.Gaze(menu.NavigationBar.airplay.transform);
+            Assert.False(menu.NavigationBar.loadingArea.activeSelf);
+
+            GameObject devices = menu.AirPlayPart<GameObject>("deviceList");
+            FramesUntil(() => devices.GetComponentsInChildren<AirPlayComputerItem>().Length == 1);
+            server.Stop();
+            menu.Gaze(menu.AirPlayPart<UnityEngine.UI.RawImage>("connectButton").transform);
+            UnityEngine.UI.Text line2 = menu.AirPlayPart<UnityEngine.UI.Text>("line2");
+            FramesUntil(() => line2.text == "Failed to connect", 5);
+            MainMenuSceneBuilder.Run(1);
+            Assert.Equal("Failed to connect", line2.text);
+        }
+
+        [Fact]
         public void AComputerThatStopsAnsweringLeavesTheList()
         {
             StreamingServer server = StartStreamingServer();

@@ -62,18 +62,20 @@ namespace VRPlayer.GUIs
             // Device.Location must be an absolute URI; a relative or empty value throws here.
             var url = new Uri(Device.Location);
 
-            var www = new WWW(url.AbsoluteUri);
-            yield return www;
-
-            // On a request error the label stays empty, and Update shows the host name after one
-            // second instead.
-            if (string.IsNullOrEmpty(www.error))
+            using (var www = new WWW(url.AbsoluteUri))
             {
-                var json = www.text;
-                var entity = VRPlayer.DataModels.LocalStreamingServerConfig.CreateFromJSON(json);
-                text.text = entity.serverName;
+                yield return www;
 
-                StartCoroutine(FadeIn());
+                // On a request error the label stays empty, and Update shows the host name after
+                // one second instead.
+                if (string.IsNullOrEmpty(www.error))
+                {
+                    var json = www.text;
+                    var entity = VRPlayer.DataModels.LocalStreamingServerConfig.CreateFromJSON(json);
+                    text.text = entity.serverName;
+
+                    StartCoroutine(FadeIn());
+                }
             }
         }
 
@@ -111,8 +113,8 @@ namespace VRPlayer.GUIs
                 }
             }
 
-            // Alpha is overwritten every frame, so a selected item is fully opaque and an
-            // unselected one stays at 0.6, whatever the fade is doing.
+            // Alpha is set every frame, so a selected item is fully opaque and an unselected one
+            // follows the fade up to 0.6.
             if (isSelected)
             {
                 UIUtils.SetRawImageAlpha(icon, 1);
@@ -120,8 +122,8 @@ namespace VRPlayer.GUIs
             }
             else
             {
-                UIUtils.SetRawImageAlpha(icon, 0.6f);
-                UIUtils.SetTextAlpha(text, 0.6f);
+                UIUtils.SetRawImageAlpha(icon, Mathf.Min(opacity, 0.6f));
+                UIUtils.SetTextAlpha(text, Mathf.Min(opacity, 0.6f));
             }
         }
     }

@@ -148,7 +148,7 @@ namespace VRPlayer.GUIs
 				DisableConnectButton ();
 				if (!string.IsNullOrEmpty (VideoSourceWrapper.Instance.AirPlayDataService.AirPlayError)) {
 					isSsdpConencting = false;
-					line2.text = "Failed to connect";
+					line2.text = Tr ("AIR_PLAY_CONNECT_FAILED");
 					VideoSourceWrapper.Instance.AirPlayDataService.AirPlayError = null;
 				}
 			} else if (isSsdpSearching) {
@@ -264,14 +264,13 @@ namespace VRPlayer.GUIs
 				line2.gameObject.SetActive (true);
 				line3.gameObject.SetActive (true);
 				line1.text = string.Empty;
-				line2.text = string.Empty;
 				line3.text = string.Empty;
 				// The plural key fills the second placeholder only when more than one device is
 				// listed.
 				line1.text = string.Format (Tr ("AIR_PLAY_DISCOVERED_DEVICE"), airPlayComputerItems.Count,(airPlayComputerItems.Count>1)?Tr("AIR_PLAY_DISCOVERED_DEVICE_PLURAL"):string.Empty);
 				string failedMsg = Tr("AIR_PLAY_CONNECT_FAILED");
-				// line2 was cleared just above, so this comparison normally holds and line2 shows
-				// the selection state.
+				// A failed connection stays on line2 until a server is clicked; otherwise line2
+				// shows the selection state.
 				if (line2.text != failedMsg) {
 					line2.text = selectedDeviceLocation == null ? Tr ("AIR_PLAY_CONNECT") : Tr ("AIR_PLAY_DEVICE_SELECTED");
 				}

@@ -125,10 +125,11 @@ namespace VRPlayer.GUIs
 			}
 
 			/// <summary>
-			/// Refresh and mode controls appear only after data loads, not on connect.
+			/// Refresh and mode controls appear only after data loads, not on connect; both only
+			/// change the bar while the air play tab is current.
 			/// </summary>
 			public void OnConnectSuccess() {
-				if (barController == null ) {
+				if (barController == null || barController.CurrentNavBar != TAB_AIRPLAY) {
 					return;
 				}
 				barController.pageHintArea.SetActive(true);
@@ -144,7 +145,7 @@ namespace VRPlayer.GUIs
 			}
 			
 			public void OnLoadDataSuccess() {
-				if (barController == null ) {
+				if (barController == null || barController.CurrentNavBar != TAB_AIRPLAY) {
 					return;
 				}
 				barController.topController.refresh.SetActive(true);
@@ -258,7 +259,7 @@ namespace VRPlayer.GUIs
 
 		/// <summary>
 		/// Without a connection the connect area shows and the refresh, mode and page hint controls
-		/// are hidden.
+		/// are hidden. Another tab's loading indicator is hidden.
 		/// </summary>
 		void HandleAirPlay()
 		{
@@ -266,6 +267,7 @@ namespace VRPlayer.GUIs
 			// The tab is saved on every switch and read back in Start.
 			PlayerPrefs.SetInt("LAST_TAB",TAB_AIRPLAY);
 			SwitchButton (airPlayCategoryText, airplayIcon);
+			this.loadingArea.SetActive(false);
 			this.airplayArea.SetActive(!VideoSourceWrapper.Instance.AirPlayDataService.AirPlayConnected());
 			this.pageHintArea.SetActive(VideoSourceWrapper.Instance.AirPlayDataService.AirPlayConnected());
 			this.topController.refresh.GetComponent<AutoSpinningScript>().gameObject.SetActive(VideoSourceWrapper.Instance.AirPlayDataService.AirPlayConnected());
@@ -281,6 +283,8 @@ namespace VRPlayer.GUIs
 			CurrentNavBar = TAB_FEATURE;
 			PlayerPrefs.SetInt("LAST_TAB",TAB_FEATURE);
 			SwitchButton (featuredVideoCategoryText, sampleIcon);
+			// Shown again by the featured load, if one starts.
+			this.loadingArea.SetActive(false);
 			this.pageHintArea.SetActive(true);
 			this.airplayArea.SetActive(false);
 			this.topController.refresh.GetComponent<AutoSpinningScript>().gameObject.SetActive(false);
