@@ -258,10 +258,27 @@ namespace VRPlayer.GUIs
         }
 
         /// <summary>
-        /// Integer division, so a partly filled final column is not counted; for example 14 items
-        /// give 4 columns.
+        /// A partly filled final column counts; for example 14 items give 5 columns. Featured
+        /// items lie one per column in two rows, so they take the columns of the longer row.
         /// </summary>
-        private int ColumnNum => VideoSourceWrapper.Instance.CurrentItemCount() / VERTICAL_SIZE;
+        private int ColumnNum => VideoSourceWrapper.Instance.GetCurrentCategory() == MediaType.FEATURED_VIDEO
+            ? Math.Max(FeaturedUpperRowCount, ItemCount - FeaturedUpperRowCount)
+            : (VideoSourceWrapper.Instance.CurrentItemCount() + VERTICAL_SIZE - 1) / VERTICAL_SIZE;
+
+        /// <summary>
+        /// The featured items in the upper row: those of the first category, as ComputeItemPosition
+        /// places them.
+        /// </summary>
+        private int FeaturedUpperRowCount
+        {
+            get
+            {
+                var featuredCategories = VideoSourceWrapper.Instance.GetFeaturedCategories();
+                return featuredCategories.Count == 0
+                    ? 0
+                    : VideoSourceWrapper.Instance.GetFeaturedVideosByCategory(featuredCategories[0]).Count;
+            }
+        }
 
         /// <summary>
         /// Largest offset at which the last full page is still visible; it is negative when there
@@ -455,9 +472,19 @@ namespace VRPlayer.GUIs
         // Index range of the items around the visible part of the menu
         private void GetIndexRangeInViewport(out int lower, out int upper)
         {
+            var column = (int) Math.Ceiling(scrollOffset / HORIZONTAL_INTERVAL);
+            if (VideoSourceWrapper.Instance.GetCurrentCategory() == MediaType.FEATURED_VIDEO)
+            {
+                // One item per column in each row: from 3 columns behind in the upper row to 2
+                // columns ahead in the lower row.
+                lower = Math.Max(0, column - 3);
+                upper = Math.Min(ItemCount, FeaturedUpperRowCount + column + HORIZONTAL_SIZE + 2);
+                return;
+            }
+
             // Index of the first fully visible column, then widened by 3 columns behind and 2
             // columns ahead so items are ready before they come into view.
-            lower = (int) Math.Ceiling(scrollOffset / HORIZONTAL_INTERVAL) * VERTICAL_SIZE;
+            lower = column * VERTICAL_SIZE;
             upper = Math.Min(lower + HORIZONTAL_SIZE * VERTICAL_SIZE, ItemCount);
 
             lower = Math.Max(0, lower - VERTICAL_SIZE * 3);
@@ -632,13 +659,13 @@ namespace VRPlayer.GUIs
                 }
             }
 
-            // The canvas is moved and the scrollbar updated only when the offset has changed by
-            // more than 0.01.
+            // The canvas is moved only when the offset has changed by more than 0.01; the
+            // scrollbar is updated every frame, so it fades out once scrolling stops.
             if (Math.Abs(transform.localPosition.x - -scrollOffset) > 0.01)
             {
                 transform.localPosition = new Vector3(-scrollOffset, 0.0f, 0.0f);
-                SetScrollbarByMenuCanvas();
             }
+            SetScrollbarByMenuCanvas();
 
             int l, u;
             GetIndexRangeInViewport(out l, out u);
@@ -708,9 +735,12 @@ namespace VRPlayer.GUIs
             yield return VideoSourceWrapper.Instance.DownloadLocalStreamingMetadata(video);
 
             // The index is looked up again after the awaits, so the item found is whatever is at
-            // that index once the downloads finish.
-            var videoItem = (MainMenuVideoItem) GetMainMenuItemAtIndex(i);
-            videoItem.UpdateThumbnailAndDuration(video);
+            // that index once the downloads finish; a reloaded menu may have no video item there.
+            var videoItem = GetMainMenuItemAtIndex(i) as MainMenuVideoItem;
+            if (videoItem != null)
+            {
+                videoItem.UpdateThumbnailAndDuration(video);
+            }
 
             downloadingThumbnail.Remove(video);
 
