@@ -71,6 +71,29 @@ namespace VRPlayer.Tests
         }
 
         [Fact]
+        public void APageTurnedToWhileItsPreviewFadesOutShowsAllItsCards()
+        {
+            MainMenuSceneBuilder menu = MainMenu(Movies(0, 30).Select(name => "/sdcard/Movies/" + name).ToArray());
+            Transform camera = menu.Scene.UsedCamera.transform;
+            Transform next = menu.Cylinder.centerController.NextPage.transform;
+            next.gameObject.AddComponent<BoxCollider>();
+            Vector3 place = next.position;
+
+            // A look at the next page button previews page 2, a glance away starts its fade out,
+            // and looking back at the button until it clicks turns to page 2.
+            next.position = camera.position + camera.forward * 2;
+            Frames(30);
+            next.position = place;
+            Frames(5);
+            next.position = camera.position + camera.forward * 2;
+            MainMenuSceneBuilder.Run(4);
+            next.position = place;
+            MainMenuSceneBuilder.Run(1.5f);
+            Assert.Equal("2/3", menu.PageText);
+            Assert.Equal(Movies(12, 12), menu.Titles());
+        }
+
+        [Fact]
         public void TheFeaturedTabLoadsAndListsTheFeaturedVideos()
         {
             StartApiServer(Path.Combine(System.AppContext.BaseDirectory, "api-data"));
@@ -275,6 +298,26 @@ namespace VRPlayer.Tests
             menu.Gaze(menu.AirPlayPart<UnityEngine.UI.RawImage>("searchButton").transform);
             GameObject devices = menu.AirPlayPart<GameObject>("deviceList");
             FramesUntil(() => devices.GetComponentsInChildren<AirPlayComputerItem>().Length == 1, 12);
+        }
+
+        [Fact]
+        public void TheAirPlayTabHidesTheLocalLoadingAndSaysWhenAConnectionFails()
+        {
+            StreamingServer server = StartStreamingServer();
+            var menu = new MainMenuSceneBuilder();
+            MainMenuSceneBuilder.Run(0.2f);
+            Assert.True(menu.NavigationBar.loadingArea.activeSelf);
+            menu.Gaze(menu.NavigationBar.airplay.transform);
+            Assert.False(menu.NavigationBar.loadingArea.activeSelf);
+
+            GameObject devices = menu.AirPlayPart<GameObject>("deviceList");
+            FramesUntil(() => devices.GetComponentsInChildren<AirPlayComputerItem>().Length == 1);
+            server.Stop();
+            menu.Gaze(menu.AirPlayPart<UnityEngine.UI.RawImage>("connectButton").transform);
+            UnityEngine.UI.Text line2 = menu.AirPlayPart<UnityEngine.UI.Text>("line2");
+            FramesUntil(() => line2.text == "Failed to connect", 5);
+            MainMenuSceneBuilder.Run(1);
+            Assert.Equal("Failed to connect", line2.text);
         }
 
         [Fact]
