@@ -113,7 +113,11 @@ namespace VRPlayer.Scenes
             } else if(!string.IsNullOrEmpty(airPlayVideoPath) && VideoSourceWrapper.Instance.LocalDataService.GenerateIntentVideoByPath(airPlayVideoPath)) {
                 EnterVideoPlayerNow();
             } else if(!string.IsNullOrEmpty(videoId)) {
-                StartCoroutine(VideoSourceWrapper.Instance.SampleDataService.RequestFeatureVideoDataById(videoId));
+                yield return StartCoroutine(VideoSourceWrapper.Instance.SampleDataService.RequestFeatureVideoDataById(videoId));
+                // A failed request gives no video: on to the main menu instead of waiting for good.
+                if(!VideoSourceWrapper.Instance.IsIntentType()) {
+                    yield return EnterMainMenu();
+                }
             } else {
                 yield return EnterMainMenu();
             }
