@@ -147,7 +147,8 @@ namespace VRPlayer.Tests
 
             video.CurrentSubtitle = "other.srt";
             WaitForTheLoadedToast();
-            Assert.Equal("Uno" + Environment.NewLine + "line two", Shown);
+            // The toast may come a frame before the loading thread asks for the cue to be fixed.
+            StandStillUntil(() => Shown == "Uno" + Environment.NewLine + "line two");
         }
 
         [Fact]
