@@ -34,8 +34,8 @@ namespace VRPlayer.GUIs
             // spin goes on until the image is close to upright.
             if (IsRotate || Math.Abs(rawImageTr.rotation.z) > 0.1f)
             {
-                var flag = clockwise ? 1 : -1;
-                rawImageTr.Rotate(new Vector3(xDegreePerSecond * Time.deltaTime * flag, yDegreePerSecond * Time.deltaTime * flag, zDegreePerSecond * Time.deltaTime * flag));
+                var direction = clockwise ? 1 : -1;
+                rawImageTr.Rotate(new Vector3(xDegreePerSecond * Time.deltaTime * direction, yDegreePerSecond * Time.deltaTime * direction, zDegreePerSecond * Time.deltaTime * direction));
             }
             else
             {

@@ -65,13 +65,13 @@ namespace VRPlayer.GUIs
         /// Folder-style objects follow the flag and flat-style objects take its inverse; null
         /// entries in either array are skipped.
         /// </summary>
-        private void renderStyleUI(bool flag)
+        private void renderStyleUI(bool isInFolder)
         {
             foreach (GameObject obj in objectInFolderStyle)
             {
                 if (obj != null)
                 {
-                    obj.SetActive(flag);
+                    obj.SetActive(isInFolder);
                 }
             }
 
@@ -79,7 +79,7 @@ namespace VRPlayer.GUIs
             {
                 if (obj != null)
                 {
-                    obj.SetActive(!flag);
+                    obj.SetActive(!isInFolder);
                 }
             }
         }
@@ -90,9 +90,9 @@ namespace VRPlayer.GUIs
         /// </summary>
         private void FixedUpdate()
         {
-            var flag = VideoSourceWrapper.Instance.GetCurrentFolder() != null &&
+            var isInFolder = VideoSourceWrapper.Instance.GetCurrentFolder() != null &&
                        VideoSourceWrapper.Instance.IsFolderStyle();
-            renderStyleUI(flag);
+            renderStyleUI(isInFolder);
         }
 
         private void Update()

@@ -161,18 +161,18 @@ namespace VRPlayer.GUIs
 					List<AirPlayComputerItem> airPlayFilteredServerList = new List<AirPlayComputerItem> ();
 					for (int i = 0; i < ssdpLocator.Devices.Count; i++) {
 						string location = ssdpLocator.Devices [i].Location;
-						bool ok = true;
+						bool isNewDevice = true;
 						for (int j = 0; j < airPlayServerList.Count; j++) {
 							if (airPlayServerList [j].Device.Location == location) {
 								// A server seen again gets its TTL reset to 6; each merge lowers
 								// every listed item by one, so a server missing from five searches
 								// in a row drops out.
 								airPlayServerList [j].Ttl = 6;
-								ok = false;
+								isNewDevice = false;
 								break;
 							}
 						}
-						if (ok) {
+						if (isNewDevice) {
 							// New items go into a separate list so the TTL pass below counts down
 							// only items that were listed before this search.
 							AirPlayComputerItem item = Instantiate (airPlayComputerItemPrefab);

@@ -498,10 +498,10 @@ namespace VRPlayer.GUIs
             // Yaw above 180 is treated as a negative angle turned to the left, which reverses the
             // scroll direction.
             var angle = mainMenuScene.UsedCamera.transform.eulerAngles.y;
-            var flag = false;
+            var negative = false;
             if (angle > 180)
             {
-                flag = true;
+                negative = true;
                 angle = 360.0f - angle;
             }
 
@@ -518,7 +518,7 @@ namespace VRPlayer.GUIs
                 speed = MENU_SCROLL_SPEED_MAX;
             }
 
-            if (flag)
+            if (negative)
             {
                 speed = -speed;
             }

@@ -77,8 +77,8 @@ namespace VRPlayer.GUIs {
         void HandleClick () {
             // Only featured videos have selectable qualities; clicks on other media do nothing.
             if (VideoSourceWrapper.Instance.GetCurrentVideoMedia() is DataModels.FeaturedVideoMedia) {
-                DataModels.FeaturedVideoMedia m = (DataModels.FeaturedVideoMedia)VideoSourceWrapper.Instance.GetCurrentVideoMedia ();
-                m.SetDefinition (this.videoDefinitionType);
+                DataModels.FeaturedVideoMedia featuredMedia = (DataModels.FeaturedVideoMedia)VideoSourceWrapper.Instance.GetCurrentVideoMedia ();
+                featuredMedia.SetDefinition (this.videoDefinitionType);
 
                 VideoControllerUIStateWrapper.Instance.ActivateUIInteractive ();
 
