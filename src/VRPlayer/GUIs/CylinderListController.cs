@@ -400,7 +400,7 @@ namespace VRPlayer.GUIs {
             if (listInfo.CurrentPage != FIRST_PAGE) {
                 OfferFirst(listInfo.PageDeque, CreateLeftPage(listInfo));
             } else {
-                pageRight = OfferLast(listInfo.PageDeque);
+                pageRight = PollLast(listInfo.PageDeque);
                 if (pageRight != null) {
                     pageRight.ReloadingItems();
                     Destroy(pageRight.gameObject);
@@ -412,7 +412,7 @@ namespace VRPlayer.GUIs {
             if (listInfo.PageDeque.Count <= PAGE_DEQUE_MAX_COUNT)
                 return;
             
-            pageRight = OfferLast(listInfo.PageDeque);
+            pageRight = PollLast(listInfo.PageDeque);
             if (pageRight != null) {
                 pageRight.ReloadingItems();
                 Destroy(pageRight.gameObject);
@@ -998,7 +998,7 @@ namespace VRPlayer.GUIs {
         /// queue the loop never runs and null is returned, which is why callers check for null.
         /// With one item, count is 0, so that item is the one returned.
         /// </summary>
-        private PageCanvas OfferLast(Queue<PageCanvas> pageCanvasDeque) {
+        private PageCanvas PollLast(Queue<PageCanvas> pageCanvasDeque) {
 
             Queue<PageCanvas> tempPageCanvaseQueue = new Queue<PageCanvas> ();
             int index = 0;

@@ -30,7 +30,7 @@ namespace VRPlayer.GUIs
         private bool IsInitVideoItem = false;
 
         //the key about whether first use player.
-        private const string VERSIONNAME = "NOVICE_HELP";
+        private const string NOVICE_HELP_KEY = "NOVICE_HELP";
         
         private bool IsToPlay = false;
         private string videoId = null;
@@ -114,7 +114,7 @@ namespace VRPlayer.GUIs
             }
 
             // if first use, request novice video info, or get into the loading scene.
-            if (PlayerPrefs.HasKey(VERSIONNAME))
+            if (PlayerPrefs.HasKey(NOVICE_HELP_KEY))
             {
                 EnterLoadingScene();
             }
@@ -181,7 +181,7 @@ namespace VRPlayer.GUIs
 
 
             PlayerPrefs.DeleteKey("NOVICEING");
-            PlayerPrefs.SetString(VERSIONNAME, VERSIONNAME);
+            PlayerPrefs.SetString(NOVICE_HELP_KEY, NOVICE_HELP_KEY);
 
             if (IsToPlay)
             {
