@@ -235,9 +235,7 @@ namespace VRPlayer.GUIs
 		{
 			// Camera pitch wraps to 0..360, so values above 180 are folded to a negative angle.
 			// Tilting up scrolls back and tilting down scrolls forward.
-			float originDegree = videoPlayScene.UsedCamera.transform.eulerAngles.x;
-
-			float degree = originDegree;
+			float degree = videoPlayScene.UsedCamera.transform.eulerAngles.x;
 			bool negative = false;
 			if (degree > 180)
 			{

@@ -154,9 +154,8 @@ namespace VRPlayer.GUIs
                         // succeed.
                         if (loadedIndex < canvas.Length && videoMedia.Thumbnail != null)
                         {
-                            Sprite temp = Sprite.Create(videoMedia.Thumbnail,
+                            canvas[loadedIndex].sprite = Sprite.Create(videoMedia.Thumbnail,
                                 new Rect(0.0f, 0.0f, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2(0.0f, 0.0f));
-                            canvas[loadedIndex].sprite = temp;
                             loadedIndex++;
                         }
                     }

@@ -82,8 +82,7 @@ namespace VRPlayer.GUIs
 			this.videoMedia = video;
 			if(video.Thumbnail != null)
 			{
-				Sprite tempSprite = Sprite.Create (videoMedia.Thumbnail, new Rect (0, 0, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2 (0, 0));
-				background.sprite = tempSprite;
+				background.sprite = Sprite.Create (videoMedia.Thumbnail, new Rect (0, 0, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2 (0, 0));
 			}
 			else
 			{
@@ -190,8 +189,7 @@ namespace VRPlayer.GUIs
 			if (this.videoMedia.Thumbnail == null && this.videoMedia.ThumbnailPath != null ) {
 				StartCoroutine (UpdateThumbnailAndDuration ());
 			} else if (this.videoMedia.Thumbnail != null && !isRednerd) {
-				Sprite tempSprite = Sprite.Create (videoMedia.Thumbnail, new Rect (0, 0, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2 (0, 0));
-				background.sprite = tempSprite;
+				background.sprite = Sprite.Create (videoMedia.Thumbnail, new Rect (0, 0, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2 (0, 0));
 				isRednerd = true;
 			}
         }
@@ -199,8 +197,7 @@ namespace VRPlayer.GUIs
 		IEnumerator UpdateThumbnailAndDuration() {
 			yield return LoadImage ();
 			if (this.videoMedia.Thumbnail != null && this.videoMedia.ThumbnailPath != null && !string.Empty.Equals(this.videoMedia.ThumbnailPath)) {
-				Sprite tempSprite = Sprite.Create (videoMedia.Thumbnail, new Rect (0, 0, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2 (0, 0));
-				background.sprite = tempSprite;
+				background.sprite = Sprite.Create (videoMedia.Thumbnail, new Rect (0, 0, videoMedia.Thumbnail.width, videoMedia.Thumbnail.height), new Vector2 (0, 0));
 				isRednerd = true;
 			}
 			var expDuration = StringUtils.GetMinSecFromSeconds ((int)(videoMedia.Duration / MILLISECONDS_IN_SECOND));

@@ -11,8 +11,7 @@ namespace VRPlayer.GUIs
     {
         void Start()
         {
-            Text t = GetComponentInChildren<Text>();
-            t.text = Translation.GetLanguage("LOADING");
+            GetComponentInChildren<Text>().text = Translation.GetLanguage("LOADING");
         }
     }
 }
