@@ -216,8 +216,9 @@ namespace VRPlayer.GUIs
 
 				// Scale is 1.5 times the prefab scale plus 0.16 on each axis; a unit scale becomes
 				// 1.66.
-				Vector3 scaleVector = 1.5f * menuItem.gameObject.transform.localScale;
-				menuItem.gameObject.transform.localScale = new Vector3(scaleVector.x + 0.16f, scaleVector.y + 0.16f, scaleVector.z + 0.16f);
+				Vector3 scaleVector = CylinderListController.COFFEICIENT * menuItem.gameObject.transform.localScale;
+				menuItem.gameObject.transform.localScale = new Vector3(scaleVector.x + CylinderListController.SCALE_OFFSET,
+					scaleVector.y + CylinderListController.SCALE_OFFSET, scaleVector.z + CylinderListController.SCALE_OFFSET);
 
 				ItemPopupScript popScript = menuItem.gameObject.GetComponent<ItemPopupScript>();
 				// The popup effect grows from this final scale, so it must be recorded after
