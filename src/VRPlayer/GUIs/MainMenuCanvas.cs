@@ -45,9 +45,6 @@ namespace VRPlayer.GUIs
         // Fixed horizontal interval of every video in menu
         private const float HORIZONTAL_INTERVAL = 2.2f;
 
-        /// <summary>
-        /// Apparently unused in the shown code.
-        /// </summary>
         private const float VIDEO_ITEM_SHOW_AREA = 11f;
 
         // Vertical Number of video items shows in each column 
