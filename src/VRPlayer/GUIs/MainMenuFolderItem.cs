@@ -9,13 +9,13 @@ using VRStandardAssets.Utils;
 
 namespace VRPlayer.GUIs
 {
+    /// <summary>
+    /// Folder tile: shows up to three thumbnails, pops forward when looked at and opens the
+    /// folder when clicked.
+    /// </summary>
     public class MainMenuFolderItem : MainMenuBaseItem
     {
         private const int FOLDER_TITLE_MAX_LENGTH = 25;
-        /// <summary>
-        /// Folder tile: shows up to three thumbnails, pops forward when looked at and opens the
-        /// folder when clicked.
-        /// </summary>
         private const float FOLDER_CANVAS_3_BASE = 0.02f;
         private const float FOLDER_CANVAS_1_MAX_DISTANCE = 0.18f;
 
