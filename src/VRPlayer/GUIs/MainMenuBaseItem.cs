@@ -61,29 +61,29 @@ namespace VRPlayer.GUIs
                 iTween.EaseType.easeOutExpo, "time", POP_ANIMATION_TIME, "onupdate", "OnUpdateZ"));
         }
 
-        protected void OnPopUpUpdatePosition(Vector3 z)
+        protected void OnPopUpUpdatePosition(Vector3 position)
         {
-            transform.localPosition = z;
+            transform.localPosition = position;
         }
 
-        protected void OnPopBackUpdatePosition(Vector3 z)
+        protected void OnPopBackUpdatePosition(Vector3 position)
         {
-            transform.localPosition = z;
+            transform.localPosition = position;
         }
 
         /// <summary>
         /// Vector3 overloads tween the whole local position, not only z.
         /// </summary>
-        protected void OnPopUp(GameObject targetObj, Vector3 sourceZ, Vector3 targetZ)
+        protected void OnPopUp(GameObject targetObj, Vector3 sourcePosition, Vector3 targetPosition)
         {
-            iTween.ValueTo(targetObj, iTween.Hash("from", sourceZ, "to", targetZ, "easetype",
+            iTween.ValueTo(targetObj, iTween.Hash("from", sourcePosition, "to", targetPosition, "easetype",
                 iTween.EaseType.easeOutExpo, "time", POP_ANIMATION_TIME, "onupdate",
                 "OnPopUpUpdatePosition"));
         }
 
-        protected void OnPopBack(GameObject targetObj, Vector3 sourceZ, Vector3 targetZ)
+        protected void OnPopBack(GameObject targetObj, Vector3 sourcePosition, Vector3 targetPosition)
         {
-            iTween.ValueTo(targetObj, iTween.Hash("from", sourceZ, "to", targetZ, "easetype",
+            iTween.ValueTo(targetObj, iTween.Hash("from", sourcePosition, "to", targetPosition, "easetype",
                 iTween.EaseType.easeOutExpo, "time", POP_ANIMATION_TIME,
                 "onupdate", "OnPopBackUpdatePosition"));
         }
