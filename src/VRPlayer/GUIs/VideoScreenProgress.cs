@@ -8,10 +8,10 @@ namespace VRPlayer.GUIs
     {
         protected override void PostStart()
         {
-            float ret = PlayerPrefs.GetFloat("VIDEO_RENDERER_TRANSLATE");
+            float translate = PlayerPrefs.GetFloat("VIDEO_RENDERER_TRANSLATE");
             // Maps the stored translate to a reversed fill: -0.4 gives 1 and 7.0 gives 0. An unset
             // key reads 0, which gives about 0.95.
-            progressBarImage.fillAmount = 1 - ((ret - (-0.4f)) * 1f / (1f - (-6.4f)));
+            progressBarImage.fillAmount = 1 - ((translate - (-0.4f)) / (1f - (-6.4f)));
         }
 
         void Update(){

@@ -22,7 +22,7 @@ namespace VRPlayer.GUIs
                 lastVol = currentVol;
                 PlayerPrefs.SetFloat("VOLUME_VALUE", lastVol);
                 // The fill is current over max volume, e.g. 7 of 15 gives about 0.47.
-                progressBarImage.fillAmount = (lastVol * 1f / maxVolume);
+                progressBarImage.fillAmount = (lastVol / maxVolume);
             }
         }
 
@@ -35,7 +35,7 @@ namespace VRPlayer.GUIs
             videoController.mediaPlayCtrl.SetVolume(progress);
             // The value is truncated: with a max of 15 and progress 0.5, the stream gets 7 and 7
             // is stored.
-            int vol = (int)(maxVolume * 1f * progress);
+            int vol = (int)(maxVolume * progress);
             PluginUtils.VolumeUtil.setStreamVolume(vol);
             PlayerPrefs.SetFloat("VOLUME_VALUE", vol);
 			PluginUtils.Umeng.Event("unity_volume");
