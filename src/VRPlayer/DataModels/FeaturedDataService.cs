@@ -57,29 +57,29 @@ namespace VRPlayer.DataModels
 
 			Uri asyncTaskUrl = new Uri (CATEGORIES);
 		
-			WWW changgeAsyncLatao = new WWW (asyncTaskUrl.AbsoluteUri);
+			WWW www = new WWW (asyncTaskUrl.AbsoluteUri);
 
-			yield return changgeAsyncLatao;
+			yield return www;
 
 			// A failed category request reports the error and ends the load; a failed
 			// per-category request reports it and the load goes on with the next category.
-			if (string.IsNullOrEmpty(changgeAsyncLatao.error)) {
+			if (string.IsNullOrEmpty(www.error)) {
 
-				FeaturedCategories jsonObjectListFeaturedCategories = FeaturedCategories.CreateFromJSON (changgeAsyncLatao.text);
+				FeaturedCategories jsonObjectListFeaturedCategories = FeaturedCategories.CreateFromJSON (www.text);
 
 				foreach (FeaturedCategory categoty in jsonObjectListFeaturedCategories.results) {
 
 					asyncTaskUrl = new Uri (FEATURED_VIDEOS + categoty.id);
-					changgeAsyncLatao.Dispose();
-					changgeAsyncLatao = new WWW (asyncTaskUrl.AbsoluteUri);
-                    yield return changgeAsyncLatao;
-					if (!string.IsNullOrEmpty(changgeAsyncLatao.error)) {
+					www.Dispose();
+					www = new WWW (asyncTaskUrl.AbsoluteUri);
+                    yield return www;
+					if (!string.IsNullOrEmpty(www.error)) {
 						if (listener != null) {
-							listener.OnLoadDataError(changgeAsyncLatao.error);
+							listener.OnLoadDataError(www.error);
 						}
 						continue;
 					}
-					FeaturedVideos jsonObjectListFeaturedVideos = FeaturedVideos.CreateFromJSON(changgeAsyncLatao.text);
+					FeaturedVideos jsonObjectListFeaturedVideos = FeaturedVideos.CreateFromJSON(www.text);
 
                     if (listener != null)
                     {
@@ -98,9 +98,9 @@ namespace VRPlayer.DataModels
 				}
             }
             else if (listener != null) {
-				listener.OnLoadDataError(changgeAsyncLatao.error);
+				listener.OnLoadDataError(www.error);
             }
-			changgeAsyncLatao.Dispose();
+			www.Dispose();
         }
 
         /// <summary>
