@@ -115,21 +115,21 @@ namespace VRPlayer.DataModels
                 yield return www;
                 if (string.IsNullOrEmpty(www.error))
                 {
-                    OutsideChainResult rs = OutsideChainResult.CreateFromJSON(www.text);
-                    if (rs != null && rs.code!=5006)
+                    OutsideChainResult outsideChainResult = OutsideChainResult.CreateFromJSON(www.text);
+                    if (outsideChainResult != null && outsideChainResult.code!=5006)
                     {
                         
                         PluginUtils.Umeng.Event(UmengEventType.UNITY_RECEIVE_PC_PUSH);
-                        this.manager.OutsideChain=rs.result;
+                        this.manager.OutsideChain=outsideChainResult.result;
                         this.manager.OutsideChainVideo=new BaseVideoMedia();
                         // A fresh Guid is made on each call, so the same pushed link gets a new Id
                         // every time.
                         this.manager.OutsideChainVideo.Id=Guid.NewGuid().ToString();
-                        this.manager.OutsideChainVideo.Name=rs.result.origin_url;
+                        this.manager.OutsideChainVideo.Name=outsideChainResult.result.origin_url;
                         // When urls is null or empty, Path is left unset.
-                        if (rs.result.urls != null && rs.result.urls.Count > 0)
+                        if (outsideChainResult.result.urls != null && outsideChainResult.result.urls.Count > 0)
                         {
-                            this.manager.OutsideChainVideo.Path=rs.result.urls[0];
+                            this.manager.OutsideChainVideo.Path=outsideChainResult.result.urls[0];
                         }
                         
                     }
@@ -165,16 +165,15 @@ namespace VRPlayer.DataModels
         /// </summary>
         public void ParseLocalStreamingDataV6(UnityEngine.WWW www)
         {
-            AirPlayResult r=AirPlayResult.CreateFromJSON(www.text);
+            AirPlayResult airPlayResult=AirPlayResult.CreateFromJSON(www.text);
 
             // Any code other than 1 returns silently, without adding videos or calling the
             // listener.
-            if (r.code != 1) {
+            if (airPlayResult.code != 1) {
                 return;
             }
 
-            List<AirPlayVideoMedia> media=r.result;
-            foreach (AirPlayVideoMedia item in media)
+            foreach (AirPlayVideoMedia item in airPlayResult.result)
             {
                 // RemoteServer must be set first, because the Path and CurrentSubtitle getters
                 // throw without it.
