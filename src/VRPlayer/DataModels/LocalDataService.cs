@@ -18,8 +18,8 @@ namespace VRPlayer.DataModels
 
         private LocalDataServiceListener listener;
 
-		public LocalDataService (VideoSourceManager m) {
-			manager = m;
+		public LocalDataService (VideoSourceManager manager) {
+			this.manager = manager;
             // The service is started and bound before the callback is registered, so results have
             // somewhere to be delivered.
             DataServicePlugin.Instance.StartService();
