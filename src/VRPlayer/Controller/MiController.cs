@@ -22,8 +22,8 @@ namespace VRPlayer.Controller
         	
         // Update is called once per frame
         void Update () {
-            Quaternion a = vrScene.UsedVRInput.ControllerOrientation;
-            transform.rotation = new Quaternion (a.x,a.y,0,a.w);
+            Quaternion orientation = vrScene.UsedVRInput.ControllerOrientation;
+            transform.rotation = new Quaternion (orientation.x,orientation.y,0,orientation.w);
         }
     }
 }
