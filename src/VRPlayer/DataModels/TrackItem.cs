@@ -26,20 +26,20 @@ namespace VRPlayer.DataModels
         /// <summary>
         /// Generate an array of TrackItem from an Android System Track Info object
         /// </summary>
-        /// <param name="obj">track object</param>
+        /// <param name="trackInfoList">track object</param>
         /// <returns></returns>
-        public static TrackItem[] CreateFromAndroidJavaObject(AndroidJavaObject obj)
+        public static TrackItem[] CreateFromAndroidJavaObject(AndroidJavaObject trackInfoList)
         {
             // Assumes a java.util.List-like object exposing size() and get(i). Each element must
             // provide getIndex and getInfoInline.
-            int trackCount = obj.Call<int>("size");
+            int trackCount = trackInfoList.Call<int>("size");
             List<TrackItem> trackArray = new List<TrackItem>();
 
             for (int i = 0; i < trackCount; i++)
             {
-                AndroidJavaObject eachObj = obj.Call<AndroidJavaObject>("get", i);
-                int index = eachObj.Call<int>("getIndex");
-                string infoInline = eachObj.Call<string>("getInfoInline");
+                AndroidJavaObject trackInfo = trackInfoList.Call<AndroidJavaObject>("get", i);
+                int index = trackInfo.Call<int>("getIndex");
+                string infoInline = trackInfo.Call<string>("getInfoInline");
                 TrackItem track = new TrackItem(index, infoInline);
                 trackArray.Add(track);
             }
