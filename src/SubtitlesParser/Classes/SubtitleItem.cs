@@ -23,8 +23,7 @@ namespace SubtitlesParser.Classes
             TimeSpan t1= new System.TimeSpan(0 , 0, 0, 0, StartTime);
             TimeSpan t2 = new System.TimeSpan(0, 0, 0, 0, EndTime);
             // Multiple lines are joined with the platform newline.
-            string retVal = string.Format("{0} --> {1}: {2}", t1.ToString(), t2.ToString(), string.Join(System.Environment.NewLine, Lines.ToArray()));
-            return retVal;
+            return string.Format("{0} --> {1}: {2}", t1.ToString(), t2.ToString(), string.Join(System.Environment.NewLine, Lines.ToArray()));
         }
     }
 
