@@ -20,10 +20,10 @@ namespace SubtitlesParser.Classes
         public override string ToString()
         {
             // Times are taken as milliseconds, so a StartTime of 83500 prints as 00:01:23.5000000.
-            TimeSpan t1= new System.TimeSpan(0 , 0, 0, 0, StartTime);
-            TimeSpan t2 = new System.TimeSpan(0, 0, 0, 0, EndTime);
+            TimeSpan start = new System.TimeSpan(0 , 0, 0, 0, StartTime);
+            TimeSpan end = new System.TimeSpan(0, 0, 0, 0, EndTime);
             // Multiple lines are joined with the platform newline.
-            return string.Format("{0} --> {1}: {2}", t1.ToString(), t2.ToString(), string.Join(System.Environment.NewLine, Lines.ToArray()));
+            return string.Format("{0} --> {1}: {2}", start.ToString(), end.ToString(), string.Join(System.Environment.NewLine, Lines.ToArray()));
         }
     }
 
