@@ -172,17 +172,17 @@ namespace VRPlayer.MedaiPlayer
 		    var det = new Detector();
 		    var observer = new CharsetDetectionObserver();
 		    det.Init(observer);
-		    var ds = (byte[]) bytes;
+		    var data = (byte[]) bytes;
 		    var buf = new byte[1024];
 		    var len = 0;
 		    var done = false;
 		    var isAscii = true;
 
-			var arr = new byte[ds.Length];
-			Array.Copy(ds, arr, ds.Length);
-			Stream tmp = new MemoryStream(arr);
+			var arr = new byte[data.Length];
+			Array.Copy(data, arr, data.Length);
+			Stream copyStream = new MemoryStream(arr);
 		        
-			while ((len = tmp.Read(buf, 0, buf.Length)) != 0)
+			while ((len = copyStream.Read(buf, 0, buf.Length)) != 0)
 			{
 				if (isAscii)
 					isAscii = det.isAscii(buf, len);
@@ -195,8 +195,8 @@ namespace VRPlayer.MedaiPlayer
 				}
 			}
 		        
-			tmp.Close();
-			tmp.Dispose();
+			copyStream.Close();
+			copyStream.Dispose();
 		        
 			det.DataEnd();
 		        
@@ -220,7 +220,7 @@ namespace VRPlayer.MedaiPlayer
 
 		    try
 		    {
-			    using (MemoryStream ms = new MemoryStream(ds))
+			    using (MemoryStream ms = new MemoryStream(data))
 			    {
 				    var content = parser.ParseStream(ms, enc, null);
 				    // Replaced meanwhile (ResetLoadingSubtitleState, a newer load): keeps out of the next video's subtitles.
@@ -267,12 +267,12 @@ namespace VRPlayer.MedaiPlayer
 			    m_LoadingSubtitle = false;
 			    return;
 		    }
-		    Stream mm = new MemoryStream();
+		    Stream downloaded = new MemoryStream();
             try
             {
                 while ((len = st.Read(buf, 0, buf.Length)) != 0)
                 {
-                    mm.Write(buf, 0, len);
+                    downloaded.Write(buf, 0, len);
                     if (isAscii)
                         isAscii = det.isAscii(buf, len);
                     if (!isAscii)
@@ -317,9 +317,9 @@ namespace VRPlayer.MedaiPlayer
 
 		    try
 		    {
-                using (Stream st2 = mm)
+                using (Stream stream = downloaded)
 			    {
-				    var content = parser.ParseStream(st2, enc, null);
+				    var content = parser.ParseStream(stream, enc, null);
 				    // Replaced meanwhile (ResetLoadingSubtitleState, a newer load): keeps out of the next video's subtitles.
 				    if (m_Thread == Thread.CurrentThread)
 					    m_SubTitleContent = content;
