@@ -113,15 +113,15 @@ namespace VRPlayer.MedaiPlayer
     
         private string BytesToHex(byte[] bytes)
         {
-            char[] rt = new char[bytes.Length * 2];
+            char[] chars = new char[bytes.Length * 2];
             for (int i = 0; i < bytes.Length; i++)
             {
                 int high = bytes[i] >> 4;
                 int low = bytes[i] & 0xf;
-                rt[i*2] = (char)(high <= 9 ? '0' + high : 'a' + high - 10);
-                rt[i*2+1] =(char)( low <= 9 ? '0' + low : 'a' + low - 10);
+                chars[i*2] = (char)(high <= 9 ? '0' + high : 'a' + high - 10);
+                chars[i*2+1] =(char)( low <= 9 ? '0' + low : 'a' + low - 10);
             }
-            return new string(rt);
+            return new string(chars);
         }
 
         private IEnumerator SendMetadataToServer(string hashV1, long size, string filename, string renderType, string path, int playedSeconds)
