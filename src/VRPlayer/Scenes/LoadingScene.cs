@@ -57,11 +57,11 @@ namespace VRPlayer.Scenes
             #if UNITY_ANDROID
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            intentVideoPath = (string) jo.Call<string>("getIntentVideoPath");
+            intentVideoPath = jo.Call<string>("getIntentVideoPath");
             string server = null;
-            videoId = (string) jo.Call<string>("getFeaturedVideoId");
-            airPlayVideoPath = (string) jo.Call<string>("getAirPlayVideoPath");
-            server = (string) jo.Call<string>("getServer");
+            videoId = jo.Call<string>("getFeaturedVideoId");
+            airPlayVideoPath = jo.Call<string>("getAirPlayVideoPath");
+            server = jo.Call<string>("getServer");
             if(!string.IsNullOrEmpty(server)) {
                 VideoSourceWrapper.Instance.AirPlayDataService.LoadedAirPlayServer = server;
             }
