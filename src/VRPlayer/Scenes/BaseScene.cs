@@ -246,13 +246,11 @@ namespace VRPlayer.Scenes
         }
 
         private float getVRCameraUIDistance() {
-            float distance = 0.32f;
-            return distance;
+            return 0.32f;
         }
 
         private float getCameraDistance() {
-            float distance = 0f;
-            return distance;
+            return 0f;
         }
 
         private float getDebugCanvasDistance() {
