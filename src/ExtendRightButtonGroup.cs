@@ -114,11 +114,11 @@ public class ExtendRightButtonGroup : MonoBehaviour {
         if (!(this.videoPlayController.CurrentVideo is FeaturedVideoMedia))
             return;
         
-        FeaturedVideoMedia m = (FeaturedVideoMedia)this.videoPlayController.CurrentVideo;
-        if (m == null || m.Sources == null)
+        FeaturedVideoMedia featuredVideo = (FeaturedVideoMedia)this.videoPlayController.CurrentVideo;
+        if (featuredVideo == null || featuredVideo.Sources == null)
             return;
 
-        foreach (Source s in m.Sources) {
+        foreach (Source s in featuredVideo.Sources) {
             if (s.quality == VideoDefinitionType.LD) {
                 buttonLD.gameObject.SetActive (true);
             }
