@@ -549,7 +549,8 @@ namespace VRPlayer.Tests
         {
             Chosen();
             var player = new PlayerScene();
-            CacheProgressController loading = player.Add<CacheProgressController>();
+            // The scene's one loading readout, which the definition buttons share.
+            CacheProgressController loading = player.Controller.videoLDButton.cacheProgressController;
             PlayerScene.Run(1);
             Assert.False(loading.progressHint.gameObject.activeSelf);
 

@@ -62,6 +62,11 @@ namespace VRPlayer.Tests
             Controller.lockButton.gameObject.AddComponent<Text>();
             parts.Add(Controller.lockButton);
             parts.Add(Controller.recenterButton.AddComponent<RecenterButton>());
+            // The loading readout that the definition buttons share, with its own hint and spinner.
+            var loading = Part("Loading", root).AddComponent<CacheProgressController>();
+            loading.progressHint = Part("Loading hint", root).AddComponent<Text>();
+            loading.loadingAnim = Part("Loading anim", root);
+            parts.Add(loading);
             SceneParts.Fill(parts.ToArray());
             Controller.subtitleCtl.gameObject.AddComponent<Text>();
             root.SetActive(true);
